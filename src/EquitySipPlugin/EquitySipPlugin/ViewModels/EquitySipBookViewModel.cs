@@ -1,0 +1,414 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Windows;
+using DevExpress.Xpf.Core;
+using DevExpress.Xpf.Docking;
+using DevExpress.Xpf.Layout.Core;
+using NorenPlugin;
+using OmsProtos;
+using ProtoBuf;
+
+namespace EquitySipPlugin
+{
+    public class EquitySipBookViewModel : BaseViewModel
+    {
+        private EquitySipBook targetWin;
+        public EquitySIPItems _selecteditem;
+        public EquityScripItems _selectedscripitem;
+        public OpenEquitySipBook docOpenOrdBook;
+        public CloseEquitySipBook docCloseOrdBook;
+        private RelayCommand _cmdCancelSip;
+        private RelayCommand _cmdCreateNewSip;
+        private RelayCommand _cmdModifySip;
+        private RelayCommand _cmdRefreshSip;
+        private RelayCommand _cmdPauseSip;
+        private RelayCommand _cmdResumeSip;
+        public bool _isequitysipitem = true;
+
+        public RelayCommand cmdCancelSip
+        {
+            get => _cmdCancelSip;
+            set
+            {
+                if (object.Equals((object) this._cmdCancelSip, (object) value))
+                    return;
+                this._cmdCancelSip = value;
+                this.OnPropertyChanged(nameof(cmdCancelSip));
+            }
+        }
+
+        public RelayCommand cmdCreateNewSip
+        {
+            get => _cmdCreateNewSip;
+            set
+            {
+                if (object.Equals((object) this._cmdCreateNewSip, (object) value))
+                    return;
+                this._cmdCreateNewSip = value;
+                this.OnPropertyChanged(nameof(cmdCreateNewSip));
+            }
+        }
+        public RelayCommand cmdModifySip
+        {
+            get => _cmdModifySip;
+            set
+            {
+                if (object.Equals((object) this._cmdModifySip, (object) value))
+                    return;
+                this._cmdModifySip = value;
+                this.OnPropertyChanged(nameof(cmdModifySip));
+            }
+        }
+        public RelayCommand cmdRefreshSip
+        {
+            get => _cmdRefreshSip;
+            set
+            {
+                if (object.Equals((object) this._cmdRefreshSip, (object) value))
+                    return;
+                this._cmdRefreshSip = value;
+                this.OnPropertyChanged(nameof(cmdRefreshSip));
+            }
+        }
+
+        public RelayCommand cmdPauseSip
+        {
+            get => _cmdPauseSip;
+            set
+            {
+                if (object.Equals((object) this._cmdPauseSip, (object) value))
+                    return;
+                this._cmdPauseSip = value;
+                this.OnPropertyChanged(nameof(cmdPauseSip));
+            }
+        }
+
+        public RelayCommand cmdResumeSip
+        {
+            get => _cmdResumeSip;
+            set
+            {
+                if (object.Equals((object) this._cmdResumeSip, (object) value))
+                    return;
+                this._cmdResumeSip = value;
+                this.OnPropertyChanged(nameof(cmdResumeSip));
+            }
+        }
+
+        public EquitySipBookViewModel()
+        {
+            cmdCancelSip = new RelayCommand((Action)(() => this.CancelSip()));
+            cmdModifySip = new RelayCommand((Action)(() => this.ModifySip()));
+            cmdCreateNewSip = new RelayCommand((Action)(() => this.InitializeCreateSIPOrder()));
+            cmdRefreshSip = new RelayCommand((Action)(() => this.RefreshSip()));
+            cmdPauseSip = new RelayCommand((Action)(() => this.PauseSip()));
+            cmdResumeSip = new RelayCommand((Action)(() => this.ResumeSip()));
+        }
+
+        public bool IsEquitySipItem
+        {
+            get => _isequitysipitem;
+            set
+            {
+                if (_isequitysipitem == value)
+                    return;
+                _isequitysipitem = value;
+                OnPropertyChanged(nameof(IsEquitySipItem));
+            }
+        }
+
+        public EquitySIPItems SelectedItem
+        {
+            get => _selecteditem;
+            set
+            {
+                if (object.Equals((object) _selecteditem, (object) value))
+                    return;
+                _selecteditem = value;
+                IsEquitySipItem = true;
+                OnPropertyChanged(nameof(SelectedItem));
+                OnPropertyChanged(nameof(IsEquitySipItem));
+            }
+        }
+
+        public EquityScripItems SelectedScripItem
+        {
+            get => _selectedscripitem;
+            set
+            {
+                if (object.Equals((object) _selectedscripitem, (object) value))
+                    return;
+                _selectedscripitem = value;
+                IsEquitySipItem = false;
+                OnPropertyChanged(nameof(SelectedScripItem));
+                OnPropertyChanged(nameof(IsEquitySipItem));
+            }
+        }
+
+        public ObservableCollectionCore<EquitySIPItems> SipBookList => SipStore.SipItemsList;
+
+        public void InitializeOrdBookPanels()
+        {
+            docOpenOrdBook = new OpenEquitySipBook();
+            targetWin.EquiyBookLayoutManager.DockController.Dock((BaseLayoutItem) docOpenOrdBook, (BaseLayoutItem) targetWin?.EquityBookDocGrp, DockType.Left);
+            docCloseOrdBook = new CloseEquitySipBook();
+            targetWin?.EquiyBookLayoutManager.DockController.Dock((BaseLayoutItem) docCloseOrdBook, (BaseLayoutItem) targetWin?.EquityBookDocGrp, DockType.Right);
+            EquitySipPluginStores.bOrderBookInitialized = true;
+        }
+
+        public void RefreshSip()
+        {
+            EquitySipPluginStores._Sipstore.CleartSipStore();
+            ReqHandler.GetSipOrdersDetailsOnRecovery(new OnResponse(this.OnGetSipsRecoveryDetailsResponse), EquitySipPluginStores.uftactions.GetUserPrivilege());
+            ReqHandler.GetClosedSipOrdersDetailsOnRecovery(new OnResponse(this.OnGetClosedSipsRecoveryDetailsResponse), EquitySipPluginStores.uftactions.GetUserPrivilege());
+        }
+        public void ModifySip()
+        {
+            if (docOpenOrdBook == null)
+                return;
+            EquitySIPItems selecteditem = docOpenOrdBook.vModel.SelectedItem;
+            if (selecteditem == null)
+                return;
+            if (EquitySipPluginStores._winCreateSip == null)
+                EquitySipPluginStores._winCreateSip = new CreateEquitySipWin();
+            EquitySipPluginStores._viewCreateSip.ResetCreateSIPUI();
+            EquitySipPluginStores._viewCreateSip.LoadModifyOrder(selecteditem);
+            EquitySipPluginStores.uftactions.InvokeWindow((WindowBase) EquitySipPluginStores._winCreateSip, false);
+        }
+        public void GetSipOrders()
+        {
+            ReqHandler.GetSipOrdersDetailsOnRecovery(new OnResponse(this.OnGetSipsRecoveryDetailsResponse), EquitySipPluginStores.uftactions.GetUserPrivilege());
+            ReqHandler.GetClosedSipOrdersDetailsOnRecovery(new OnResponse(this.OnGetClosedSipsRecoveryDetailsResponse), EquitySipPluginStores.uftactions.GetUserPrivilege());
+        }
+        public void InitializeCreateSIPOrder()
+        {
+            if (EquitySipPluginStores._winCreateSip == null)
+                EquitySipPluginStores._winCreateSip = new CreateEquitySipWin();
+            EquitySipPluginStores._viewCreateSip.ResetCreateSIPUI();
+            EquitySipPluginStores.uftactions.InvokeWindow((WindowBase) EquitySipPluginStores._winCreateSip, false);
+        }
+
+        public void SetTargetWin(EquitySipBook win)
+        {
+            targetWin = win;
+        }
+
+        public void CancelSip()
+        {
+            string originalText = string.Empty;
+            List<EquitySIPItems> equitySipItemsList = new List<EquitySIPItems>();
+            foreach (EquitySIPItems equitySipItems in (Collection<EquitySIPItems>) SipBookList)
+            {
+                if (equitySipItems.CheckState)
+                    equitySipItemsList.Add(equitySipItems);
+            }
+            if (equitySipItemsList.Count == 0)
+            {
+                EquitySipPluginStores.uftactions.ShowMessageBox((Window) null, "Error", "Please select a SIP to cancel", ApiConstants.IconType.Information);
+            }
+            else
+            {
+                if (equitySipItemsList.Count == 1)
+                    originalText = "Do you want to cancel SIP : " + equitySipItemsList[0].SIPId + " ?";
+                else
+                    originalText = "Do you want to cancel Selected SIP's?";
+                if (EquitySipPluginStores.uftactions.ShowMessageBoxDailog((Window) null, "Confirmation", originalText, ApiConstants.MsgBoxButtons.Yes_No) != 1)
+                    return;
+                foreach (EquitySIPItems sipData in equitySipItemsList)
+                {
+                    if (sipData != null)
+                        ReqHandler.SendCancelSip(new OnResponse(this.OnCancelSipResp), GeneralConvertor.GetULongValue(sipData.SIPId));
+                }
+            }
+        }
+        public void PauseSip()
+        {
+            string originalText = string.Empty;
+            List<EquitySIPItems> equitySipItemsList = new List<EquitySIPItems>();
+            foreach (EquitySIPItems equitySipItems in (Collection<EquitySIPItems>) SipBookList)
+            {
+                if (equitySipItems.CheckState && !(equitySipItems.Status != "Active"))
+                    equitySipItemsList.Add(equitySipItems);
+            }
+            if (equitySipItemsList.Count == 0)
+            {
+                EquitySipPluginStores.uftactions.ShowMessageBox((Window) null, "Error", "Please select Active SIP to Pause", ApiConstants.IconType.Information);
+            }
+            else
+            {
+                if (equitySipItemsList.Count == 1)
+                {
+                    string str = string.Empty;
+                    foreach (EquitySIPItems equitySipItems in (Collection<EquitySIPItems>) SipBookList)
+                    {
+                        if (equitySipItems.SIPId == equitySipItemsList[0].SIPId)
+                            str = str + equitySipItems.TrdSym + ",";
+                    }
+                    originalText = "Do you want to pause SIP : " + equitySipItemsList[0].SIPId + "\n" + str + " ?";
+                }
+                else
+                    originalText = "Do you want to pause Selected SIP's?";
+                if (EquitySipPluginStores.uftactions.ShowMessageBoxDailog((Window) null, "Confirmation", originalText, ApiConstants.MsgBoxButtons.Yes_No) != 1)
+                    return;
+                foreach (EquitySIPItems equitySipItems in equitySipItemsList)
+                {
+                    if (equitySipItems != null)
+                        ReqHandler.SendPauseSipRequest(equitySipItems.SIPId, new OnResponse(this.OnPauseSipResp));
+                }
+            }
+        }
+        public void ResumeSip()
+        {
+            string originalText2 = string.Empty;
+            List<EquitySIPItems> equitySipItemsList = new List<EquitySIPItems>();
+            foreach (EquitySIPItems equitySipItems in (Collection<EquitySIPItems>) SipBookList)
+            {
+                if (equitySipItems.CheckState && !(equitySipItems.Status != "Paused"))
+                    equitySipItemsList.Add(equitySipItems);
+            }
+            if (equitySipItemsList.Count == 0)
+            {
+                EquitySipPluginStores.uftactions.ShowMessageBox((Window) null, "Error", "Please select Paused SIP to Resume", ApiConstants.IconType.Information);
+            }
+            else
+            {
+                if (equitySipItemsList.Count == 1)
+                    originalText2 = "Do you want to Resume SIP : " + equitySipItemsList[0].SIPId + " ?";
+                else
+                    originalText2 = "Do you want to Resume Selected SIP's?";
+                if (EquitySipPluginStores.uftactions.ShowMessageBoxDailog((Window) null, "Confirmation", originalText2, ApiConstants.MsgBoxButtons.Yes_No) != 1)
+                    return;
+                foreach (EquitySIPItems equitySipItems in equitySipItemsList)
+                {
+                    if (equitySipItems != null)
+                        ReqHandler.SendResumeSipRequest(equitySipItems.SIPId, new OnResponse(this.OnResumeSipResp));
+                }
+            }
+        }
+        public void OnCancelSipResp(IExtensible Response, bool IsEndofResp, byte[] EchoBack, byte[] Payload)
+        {
+            SIPAck SipData = Response as SIPAck;
+            Application.Current.Dispatcher.Invoke((Action) (() =>
+            {
+                if (IsEndofResp || SipData == null || !(SipData.ReqStatus == "OK"))
+                    return;
+                EquitySipPluginStores.NorenApi.Noren_AddToLog("SIP: " + SipData.Sipids[0].ToString() + " Cancelled Successfully");
+                EquitySipPluginStores._Sipstore.DeleteInvalidData(SipData.Sipids[0].ToString());
+            }));
+        }
+        public void OnResumeSipResp(IExtensible Response, bool IsEndofResp, byte[] EchoBack, byte[] Payload)
+        {
+            SIPAck SipData = Response as SIPAck;
+            Application.Current.Dispatcher.Invoke((Action) (() =>
+            {
+                if (IsEndofResp || SipData == null)
+                    return;
+                if (SipData.ReqStatus == "OK")
+                {
+                    EquitySipPluginStores.NorenApi.Noren_AddToLog("SIP: " + SipData.Sipids[0].ToString() + " Resumed Successfully");
+                    RefreshSip();
+                }
+                else
+                    EquitySipPluginStores.NorenApi.Noren_AddToLog("SIP: " + SipData.Sipids[0].ToString() + " Resume Failed Rejection Reason: " + SipData.RejReason);
+            }));
+        }
+        public void OnPauseSipResp(IExtensible Response, bool IsEndofResp, byte[] EchoBack, byte[] Payload)
+        {
+            SIPAck SipData = Response as SIPAck;
+            Application.Current.Dispatcher.Invoke((Action) (() =>
+            {
+                if (IsEndofResp || SipData == null)
+                    return;
+                if (SipData.ReqStatus == "OK")
+                {
+                    EquitySipPluginStores.NorenApi.Noren_AddToLog("SIP: " + SipData.Sipids[0].ToString() + " Paused Successfully");
+                    RefreshSip();
+                }
+                else
+                    EquitySipPluginStores.NorenApi.Noren_AddToLog("SIP: " + SipData.Sipids[0].ToString() + " Pause Failed Rejection Reason: " + SipData.RejReason);
+            }));
+        }
+        public void OnGetSipsRecoveryResponse(IExtensible Response, bool IsEndofResp, byte[] EchoBack, byte[] Payload)
+        {
+            SIPAck SipData = Response as SIPAck;
+            Application.Current.Dispatcher.Invoke((Action) (() =>
+            {
+                if (!IsEndofResp)
+                {
+                    if (SipData == null)
+                        return;
+                    foreach (ulong sipid in SipData.Sipids)
+                        ReqHandler.GetSipBasketDetails(new OnResponse(this.OnGetSipBasketDetailsResponse), sipid);
+                }
+                else
+                    EquitySipPluginStores.NorenApi.Noren_AddToLog("Response received for Get SIP List");
+            }));
+        }
+        public void OnGetSipsRecoveryDetailsResponse(IExtensible Response, bool IsEndofResp, byte[] EchoBack, byte[] Payload)
+        {
+            ByteFields keyfields = Response as ByteFields;
+            Application.Current.Dispatcher.Invoke((Action) (() =>
+            {
+                if (!IsEndofResp)
+                {
+                    foreach (byte[] key in keyfields.Keys)
+                    {
+                        if (key != null)
+                        {
+                            SIPDetails sipDetails = EquityUtils.ProtoDeSerializer<SIPDetails>(key);
+                            if (sipDetails != null)
+                                EquitySipPluginStores._Sipstore.AddUpdateEquitySipItems(sipDetails, false);
+                        }
+                    }
+                }
+                else
+                    EquitySipPluginStores.NorenApi.Noren_AddToLog("Response received for Get SIP List");
+            }));
+        }
+        public void OnGetClosedSipsRecoveryDetailsResponse(IExtensible Response, bool IsEndofResp, byte[] EchoBack, byte[] Payload)
+        {
+            ByteFields keyfields = Response as ByteFields;
+            Application.Current.Dispatcher.Invoke((Action) (() =>
+            {
+                if (!IsEndofResp)
+                {
+                    foreach (byte[] key in keyfields.Keys)
+                    {
+                        if (key != null)
+                        {
+                            SIPDetails sipDetails = EquityUtils.ProtoDeSerializer<SIPDetails>(key);
+                            if (sipDetails != null)
+                                EquitySipPluginStores._Sipstore.AddUpdateEquitySipItems(sipDetails, true);
+                        }
+                    }
+                }
+                else
+                    EquitySipPluginStores.NorenApi.Noren_AddToLog("Response received for Get SIP List");
+            }));
+        }
+
+        public void OnGetSipBasketDetailsResponse(IExtensible Response, bool IsEndofResp, byte[] EchoBack, byte[] Payload)
+        {
+            string sipid = string.Empty;
+            SIPDetails SipData = Response as SIPDetails;
+            Application.Current.Dispatcher.Invoke((Action)(() =>
+            {
+                if (EchoBack != null)
+                    sipid = System.Text.Encoding.ASCII.GetString(EchoBack);
+                if (!IsEndofResp)
+                {
+                    if (SipData != null)
+                    {
+                        EquitySipPluginStores._Sipstore.AddUpdateEquitySipItems(SipData, false);
+                        EquitySipPluginStores.NorenApi.Noren_AddToLog("Response received for Get SIP details: " + SipData._Internal.Sipid.ToString());
+                    }
+                }
+                else if (Payload[0] == 2)
+                {
+                    EquitySipPluginStores._Sipstore.DeleteInvalidData(sipid);
+                }
+            }));
+        }
+    }
+}
