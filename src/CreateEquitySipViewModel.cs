@@ -1,6 +1,6 @@
 using FontAwesome.WPF;
 using NorenPlugin;
-using NorenPlugin.ApiConstants;
+using static NorenPlugin.ApiConstants;
 using OmsProtos;
 using ProtoBuf;
 using System;
@@ -644,7 +644,7 @@ namespace EquitySipPlugin
                 {
                     if (SipData != null)
                     {
-                        EquitySipPluginStores._Sipstore.AddUpdateEquitySipItems(SipData, isSIPResponse: false);
+                        EquitySipPluginStores._Sipstore.AddUpdateEquitySipItems(SipData, IsClosedOrder: false);
                         EquitySipPluginStores.NorenApi.Noren_AddToLog("Response received for Get SIP details: " + SipData._Internal.Sipid.ToString());
                     }
                 }

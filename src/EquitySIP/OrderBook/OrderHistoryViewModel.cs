@@ -6,6 +6,7 @@ using NorenPlugin;
 using ProtoBuf;
 using OmsProtos;
 using static NorenPlugin.ApiConstants;
+using static EquitySipPlugin.EquitySipConstants;
 
 namespace EquitySipPlugin
 {

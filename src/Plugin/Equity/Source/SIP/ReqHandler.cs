@@ -4,7 +4,6 @@ using System.Text;
 using NorenPlugin;
 using OmsProtos;
 
-using UserInterface.Dock;
 
 
 namespace EquitySipPlugin

@@ -2,10 +2,8 @@ using System.Collections.Generic;
 
 using DevExpress.Xpf.Core;
 
-using EquityRealTime;
 using OmsProtos;
 using NorenPlugin;
-using UserInterface.Dock;
 
 namespace EquitySipPlugin
 {

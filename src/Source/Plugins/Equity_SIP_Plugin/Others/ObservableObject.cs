@@ -22,5 +22,15 @@ namespace EquitySipPlugin
                 handler(this, eventArgs);
             }
         }
+
+        protected void SendPropertyChanged(PropertyChangedEventArgs eventArgs)
+        {
+            RaisePropertyChangedEvent(eventArgs);
+        }
+
+        protected void OnPropertyRaised(string propertyName)
+        {
+            RaisePropertyChangedEvent(propertyName);
+        }
     }
 }

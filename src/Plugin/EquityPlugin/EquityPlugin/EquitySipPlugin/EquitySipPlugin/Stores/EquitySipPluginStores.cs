@@ -30,7 +30,7 @@ namespace EquitySipPlugin
         string LoadRectTss();
         string LoadControlTss();
     }
-    public class EquitySipPluginStores : PluginInfo
+    public partial class EquitySipPluginStores : PluginInfo
     {
         public static Dictionary<string, string> AllMsgs => uftactions.get_AllMsgs();
 
@@ -43,7 +43,7 @@ namespace EquitySipPlugin
             {"BSE", 45001 },
         };
         #region CommonProperty
-        public static dynamic uftnetactions, uftdb, uftactions;
+        public static dynamic uftnetactions;
         public static BitmapImage SIPIcon;
         public static SipOrder SipOrder { get; set; } = new SipOrder();
 

@@ -2,7 +2,6 @@ using NorenPlugin;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using UFTrader.RestParser;
 
 namespace EquitySipPlugin
 {

@@ -1,0 +1,98 @@
+using System.ComponentModel;
+
+namespace EquitySipPlugin
+{
+    // The change notices of an order history row, one per property.
+    public static class Order
+    {
+        public static readonly PropertyChangedEventArgs KidId = new PropertyChangedEventArgs(nameof(KidId));
+        public static readonly PropertyChangedEventArgs index = new PropertyChangedEventArgs(nameof(index));
+        public static readonly PropertyChangedEventArgs PreciPoints = new PropertyChangedEventArgs(nameof(PreciPoints));
+        public static readonly PropertyChangedEventArgs OrderNum = new PropertyChangedEventArgs(nameof(OrderNum));
+        public static readonly PropertyChangedEventArgs scripData = new PropertyChangedEventArgs(nameof(scripData));
+        public static readonly PropertyChangedEventArgs ExchOrderNumber = new PropertyChangedEventArgs(nameof(ExchOrderNumber));
+        public static readonly PropertyChangedEventArgs SnoNorenOrdNum = new PropertyChangedEventArgs(nameof(SnoNorenOrdNum));
+        public static readonly PropertyChangedEventArgs auctionNum = new PropertyChangedEventArgs(nameof(auctionNum));
+        public static readonly PropertyChangedEventArgs TransactionType = new PropertyChangedEventArgs(nameof(TransactionType));
+        public static readonly PropertyChangedEventArgs TransTypeCode = new PropertyChangedEventArgs(nameof(TransTypeCode));
+        public static readonly PropertyChangedEventArgs Exchange = new PropertyChangedEventArgs(nameof(Exchange));
+        public static readonly PropertyChangedEventArgs TradingSymbol = new PropertyChangedEventArgs(nameof(TradingSymbol));
+        public static readonly PropertyChangedEventArgs SpreadTrdSymbol = new PropertyChangedEventArgs(nameof(SpreadTrdSymbol));
+        public static readonly PropertyChangedEventArgs Product = new PropertyChangedEventArgs(nameof(Product));
+        public static readonly PropertyChangedEventArgs PriceType = new PropertyChangedEventArgs(nameof(PriceType));
+        public static readonly PropertyChangedEventArgs CustFirm = new PropertyChangedEventArgs(nameof(CustFirm));
+        public static readonly PropertyChangedEventArgs PCode = new PropertyChangedEventArgs(nameof(PCode));
+        public static readonly PropertyChangedEventArgs DiscQty = new PropertyChangedEventArgs(nameof(DiscQty));
+        public static readonly PropertyChangedEventArgs TriggerPrice = new PropertyChangedEventArgs(nameof(TriggerPrice));
+        public static readonly PropertyChangedEventArgs StopPrice = new PropertyChangedEventArgs(nameof(StopPrice));
+        public static readonly PropertyChangedEventArgs ProfitPrice = new PropertyChangedEventArgs(nameof(ProfitPrice));
+        public static readonly PropertyChangedEventArgs TrailingPrice = new PropertyChangedEventArgs(nameof(TrailingPrice));
+        public static readonly PropertyChangedEventArgs Token = new PropertyChangedEventArgs(nameof(Token));
+        public static readonly PropertyChangedEventArgs DSToken = new PropertyChangedEventArgs(nameof(DSToken));
+        public static readonly PropertyChangedEventArgs Account = new PropertyChangedEventArgs(nameof(Account));
+        public static readonly PropertyChangedEventArgs AccountName = new PropertyChangedEventArgs(nameof(AccountName));
+        public static readonly PropertyChangedEventArgs ExchAcId = new PropertyChangedEventArgs(nameof(ExchAcId));
+        public static readonly PropertyChangedEventArgs User = new PropertyChangedEventArgs(nameof(User));
+        public static readonly PropertyChangedEventArgs ReportType = new PropertyChangedEventArgs(nameof(ReportType));
+        public static readonly PropertyChangedEventArgs OrderStatus = new PropertyChangedEventArgs(nameof(OrderStatus));
+        public static readonly PropertyChangedEventArgs UIStatus = new PropertyChangedEventArgs(nameof(UIStatus));
+        public static readonly PropertyChangedEventArgs OrderText = new PropertyChangedEventArgs(nameof(OrderText));
+        public static readonly PropertyChangedEventArgs curOrderText = new PropertyChangedEventArgs(nameof(curOrderText));
+        public static readonly PropertyChangedEventArgs IsRejected = new PropertyChangedEventArgs(nameof(IsRejected));
+        public static readonly PropertyChangedEventArgs Quantity = new PropertyChangedEventArgs(nameof(Quantity));
+        public static readonly PropertyChangedEventArgs TotalFillQty = new PropertyChangedEventArgs(nameof(TotalFillQty));
+        public static readonly PropertyChangedEventArgs FillQty = new PropertyChangedEventArgs(nameof(FillQty));
+        public static readonly PropertyChangedEventArgs CancelQty = new PropertyChangedEventArgs(nameof(CancelQty));
+        public static readonly PropertyChangedEventArgs UnfilledSize = new PropertyChangedEventArgs(nameof(UnfilledSize));
+        public static readonly PropertyChangedEventArgs Price = new PropertyChangedEventArgs(nameof(Price));
+        public static readonly PropertyChangedEventArgs FillPrice = new PropertyChangedEventArgs(nameof(FillPrice));
+        public static readonly PropertyChangedEventArgs FillAvgPrice = new PropertyChangedEventArgs(nameof(FillAvgPrice));
+        public static readonly PropertyChangedEventArgs SnoOrderType = new PropertyChangedEventArgs(nameof(SnoOrderType));
+        public static readonly PropertyChangedEventArgs ExchUserId = new PropertyChangedEventArgs(nameof(ExchUserId));
+        public static readonly PropertyChangedEventArgs NorenOrgTimeStamp = new PropertyChangedEventArgs(nameof(NorenOrgTimeStamp));
+        public static readonly PropertyChangedEventArgs NorenTimeStamp = new PropertyChangedEventArgs(nameof(NorenTimeStamp));
+        public static readonly PropertyChangedEventArgs MLNorenTimeStamp = new PropertyChangedEventArgs(nameof(MLNorenTimeStamp));
+        public static readonly PropertyChangedEventArgs FillTime = new PropertyChangedEventArgs(nameof(FillTime));
+        public static readonly PropertyChangedEventArgs ExchTimeStamp = new PropertyChangedEventArgs(nameof(ExchTimeStamp));
+        public static readonly PropertyChangedEventArgs lNorenTimeStamp = new PropertyChangedEventArgs(nameof(lNorenTimeStamp));
+        public static readonly PropertyChangedEventArgs lExchTimeStamp = new PropertyChangedEventArgs(nameof(lExchTimeStamp));
+        public static readonly PropertyChangedEventArgs NorenNSec = new PropertyChangedEventArgs(nameof(NorenNSec));
+        public static readonly PropertyChangedEventArgs NorenExchNSec = new PropertyChangedEventArgs(nameof(NorenExchNSec));
+        public static readonly PropertyChangedEventArgs BrokerId = new PropertyChangedEventArgs(nameof(BrokerId));
+        public static readonly PropertyChangedEventArgs PanNum = new PropertyChangedEventArgs(nameof(PanNum));
+        public static readonly PropertyChangedEventArgs OrdDuration = new PropertyChangedEventArgs(nameof(OrdDuration));
+        public static readonly PropertyChangedEventArgs OrdRemarks = new PropertyChangedEventArgs(nameof(OrdRemarks));
+        public static readonly PropertyChangedEventArgs FixRemarks = new PropertyChangedEventArgs(nameof(FixRemarks));
+        public static readonly PropertyChangedEventArgs OrdSrc = new PropertyChangedEventArgs(nameof(OrdSrc));
+        public static readonly PropertyChangedEventArgs InteropExchSeg = new PropertyChangedEventArgs(nameof(InteropExchSeg));
+        public static readonly PropertyChangedEventArgs ModifiedBy = new PropertyChangedEventArgs(nameof(ModifiedBy));
+        public static readonly PropertyChangedEventArgs RejBy = new PropertyChangedEventArgs(nameof(RejBy));
+        public static readonly PropertyChangedEventArgs IsAmoOrder = new PropertyChangedEventArgs(nameof(IsAmoOrder));
+        public static readonly PropertyChangedEventArgs ExchUserInfo = new PropertyChangedEventArgs(nameof(ExchUserInfo));
+        public static readonly PropertyChangedEventArgs OrderState = new PropertyChangedEventArgs(nameof(OrderState));
+        public static readonly PropertyChangedEventArgs MktProtPerc = new PropertyChangedEventArgs(nameof(MktProtPerc));
+        public static readonly PropertyChangedEventArgs AlgoId = new PropertyChangedEventArgs(nameof(AlgoId));
+        public static readonly PropertyChangedEventArgs AlgoCat = new PropertyChangedEventArgs(nameof(AlgoCat));
+        public static readonly PropertyChangedEventArgs AlgoName = new PropertyChangedEventArgs(nameof(AlgoName));
+        public static readonly PropertyChangedEventArgs LocationId = new PropertyChangedEventArgs(nameof(LocationId));
+        public static readonly PropertyChangedEventArgs GuiID = new PropertyChangedEventArgs(nameof(GuiID));
+        public static readonly PropertyChangedEventArgs OrgGuiID = new PropertyChangedEventArgs(nameof(OrgGuiID));
+        public static readonly PropertyChangedEventArgs NoOfinst = new PropertyChangedEventArgs(nameof(NoOfinst));
+        public static readonly PropertyChangedEventArgs uiDevcode = new PropertyChangedEventArgs(nameof(uiDevcode));
+        public static readonly PropertyChangedEventArgs BasketOrdId = new PropertyChangedEventArgs(nameof(BasketOrdId));
+        public static readonly PropertyChangedEventArgs LineOrdId = new PropertyChangedEventArgs(nameof(LineOrdId));
+        public static readonly PropertyChangedEventArgs SubLineOrdId = new PropertyChangedEventArgs(nameof(SubLineOrdId));
+        public static readonly PropertyChangedEventArgs IsBasketOrder = new PropertyChangedEventArgs(nameof(IsBasketOrder));
+        public static readonly PropertyChangedEventArgs IsBlockDeal = new PropertyChangedEventArgs(nameof(IsBlockDeal));
+        public static readonly PropertyChangedEventArgs ID = new PropertyChangedEventArgs(nameof(ID));
+        public static readonly PropertyChangedEventArgs ParentID = new PropertyChangedEventArgs(nameof(ParentID));
+        public static readonly PropertyChangedEventArgs bHasChildren = new PropertyChangedEventArgs(nameof(bHasChildren));
+        public static readonly PropertyChangedEventArgs LegName = new PropertyChangedEventArgs(nameof(LegName));
+        public static readonly PropertyChangedEventArgs GTTOrdId = new PropertyChangedEventArgs(nameof(GTTOrdId));
+        public static readonly PropertyChangedEventArgs RegionId = new PropertyChangedEventArgs(nameof(RegionId));
+        public static readonly PropertyChangedEventArgs Leg1Info = new PropertyChangedEventArgs(nameof(Leg1Info));
+        public static readonly PropertyChangedEventArgs Leg2Info = new PropertyChangedEventArgs(nameof(Leg2Info));
+        public static readonly PropertyChangedEventArgs Leg3Info = new PropertyChangedEventArgs(nameof(Leg3Info));
+        public static readonly PropertyChangedEventArgs Leg4Info = new PropertyChangedEventArgs(nameof(Leg4Info));
+    }
+}
