@@ -11,6 +11,7 @@ namespace UFTrader.CustomControls
     public class NpScripSearchBox : ComboBox
     {
         private IUFTDb db;
+        private string exchange;
         private Action onSelection;
 
         public NpScripSearchBox()
@@ -24,11 +25,19 @@ namespace UFTrader.CustomControls
             };
         }
 
-        public void SetTargetDbRef(IUFTDb scripDb) => db = scripDb;
+        public void SetTargetDbRef(IUFTDb scripDb)
+        {
+            db = scripDb;
+            SetExchToLookUp(exchange);
+        }
 
         public void SetScripSelectionCallBack(Action callback) => onSelection = callback;
 
-        public void SetExchToLookUp(string exchange) => ItemsSource = db?.GetScrips(exchange);
+        public void SetExchToLookUp(string lookUpExchange)
+        {
+            exchange = lookUpExchange;
+            ItemsSource = exchange == null ? null : db?.GetScrips(exchange);
+        }
 
         public void ClearSeacrh()
         {
