@@ -88,7 +88,7 @@ namespace NorenPlugin
             return TimeZoneInfo.ConvertTimeFromUtc(DateTimeOffset.FromUnixTimeSeconds((long)unixTime).UtcDateTime, IndianZone).ToString();
         }
 
-        public static string ConvertPaisaToRupees(long paisa) => (paisa / 100.0).ToString(CultureInfo.CurrentCulture);
+        public static string ConvertPaisaToRupees(long paisa) => ConvertPaisaToRupees(paisa, null).ToString(CultureInfo.CurrentCulture);
 
         public static double ConvertPaisaToRupees(long paisa, ScripData scrip) => Math.Round(paisa / 100.0, scrip?.PreciPoints > 0 ? scrip.PreciPoints : 2);
 

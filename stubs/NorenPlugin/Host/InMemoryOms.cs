@@ -84,7 +84,6 @@ namespace EquitySipHost
         {
             sip._Internal = new SIPInternal { Sipid = ++lastSipId, Period = 0, Active = true, Paused = false };
             sips[sip._Internal.Sipid] = sip;
-            FollowSchedule(sip);
             return Ack(sip._Internal.Sipid, null);
         }
 
@@ -98,7 +97,6 @@ namespace EquitySipHost
                 sip.StartDate = held.StartDate;
             sip._Internal = held._Internal;
             sips[id] = sip;
-            FollowSchedule(sip);
             return Ack(id, null);
         }
 
