@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition.Hosting;
+using System.Globalization;
 using System.IO;
 using System.Windows;
 using EquitySipPlugin;
@@ -17,6 +18,8 @@ namespace EquitySipHost
         [STAThread]
         public static void Main()
         {
+            // The terminal runs in Indian English: the plug-in's dates are day first.
+            CultureInfo.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("en-IN");
             var app = new Application { ShutdownMode = ShutdownMode.OnMainWindowClose };
             var scrips = new ScripMaster(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "scrips.csv"));
             var oms = new InMemoryOms(scrips, User, "DEMOBROKER");
