@@ -6,6 +6,7 @@ using ProtoBuf;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Text;
 using System.Windows;
 using System.Windows.Threading;
@@ -186,7 +187,7 @@ namespace EquitySipPlugin
             IsModify = true;
             foreach (EquitySIPItems equitySIPItems in SipScrips)
             {
-                trdetails = SIPName + "|" + equitySIPItems.Exchange + "|" + equitySIPItems.Token;
+                trdetails = equitySIPItems.Exchange + "|" + equitySIPItems.Token;
                 if (EquityScripMap.ContainsKey(trdetails))
                 {
                     SipScripItemsList.Add(equitySIPItems);
@@ -238,7 +239,7 @@ namespace EquitySipPlugin
                 if (!IsModify)
                 {
                     sipDetailMsg.RegDate = (ulong)((DateTimeOffset)DateTime.Now).ToUnixTimeSeconds();
-                    sipDetailMsg.StartDate = EquityUtils.GetConvertedTimeFromUTCToInd(Convert.ToDateTime((StartDateSelected.ToString("dd/MM/yyyy"))));
+                    sipDetailMsg.StartDate = EquityUtils.GetConvertedTimeFromUTCToInd(DateTime.SpecifyKind(StartDateSelected.Date, DateTimeKind.Unspecified));
                 }
                 sipDetailMsg.Frequency = Frequency;
                 sipDetailMsg.EndPeriod = EndPeriod;
@@ -267,9 +268,9 @@ namespace EquitySipPlugin
                 if (IsModify)
                 {
                     sipDetailMsg.RegDate = CurrentSipItem.lRegDate;
-                    if (StartDateSelected != Convert.ToDateTime(CurrentSipItem.StartDate))
+                    if (StartDateSelected != DateTime.ParseExact(CurrentSipItem.StartDate, "dd-MM-yyyy", CultureInfo.InvariantCulture))
                     {
-                        sipDetailMsg.StartDate = EquityUtils.GetConvertedTimeFromUTCToInd(Convert.ToDateTime((StartDateSelected.ToString("dd/MM/yyyy"))));
+                        sipDetailMsg.StartDate = EquityUtils.GetConvertedTimeFromUTCToInd(DateTime.SpecifyKind(StartDateSelected.Date, DateTimeKind.Unspecified));
                     }
                     sipDetailMsg._Internal = new OmsProtos.SIPInternal();
                     sipDetailMsg._Internal.Sipid = GeneralConvertor.GetULongValue(CurrentSipItem.SIPId);
@@ -328,14 +329,14 @@ namespace EquitySipPlugin
                     sipItem.IsAmount = false;
                     sipItem.Price = string.Empty;
                 }
-                TotalAmount += Price;
-                TotalQty += Qty;
+                TotalAmount += GeneralConvertor.GetDoubleValue(sipItem.Price);
+                TotalQty += GeneralConvertor.GetLongValue(sipItem.Qty);
             }
             else
             {
                 if (scripdata != null)
                 {
-                    tdetails = SIPName + "|" + scripdata.Exchange + "|" + scripdata.Token;
+                    tdetails = scripdata.Exchange + "|" + scripdata.Token;
                     if (EquityScripMap.ContainsKey(tdetails))
                     {
                         if (SipScripItemsList.Count == 0)
@@ -377,8 +378,8 @@ namespace EquitySipPlugin
                         SipScripItemsList.Add(sipItem);
                         EquityScripMap.Add(tdetails, sipItem);
                         NoOfContract = SipScripItemsList.Count;
-                        TotalAmount += Price;
-                        TotalQty += Qty;
+                        TotalAmount += GeneralConvertor.GetDoubleValue(sipItem.Price);
+                        TotalQty += GeneralConvertor.GetLongValue(sipItem.Qty);
                     }
                 }
             }
@@ -393,7 +394,7 @@ namespace EquitySipPlugin
             }
             EquitySIPItems ytem = null;
 
-            String symbolkey = SIPName + "|" + SelectedItem.Exchange + "|" + SelectedItem.Token;
+            String symbolkey = SelectedItem.Exchange + "|" + SelectedItem.Token;
             if (EquityScripMap.ContainsKey(symbolkey))
             {
                 ytem = EquityScripMap[symbolkey];

@@ -204,12 +204,12 @@ namespace EquitySipPlugin
 
                 if (e.Key == Key.Subtract || e.Key == Key.OemMinus) //minus key
                 {
-                    if (String.IsNullOrEmpty(Text))
+                    if (AllowNegative && String.IsNullOrEmpty(Text))
                     {
                         Text = "-0";
                     }
 
-                    if (!Text.Contains("-"))
+                    if (AllowNegative && !Text.Contains("-"))
                     {
                         Double.TryParse(Text, out double _lVal);
                         if (_lVal >= 0)

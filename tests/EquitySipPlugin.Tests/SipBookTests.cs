@@ -43,6 +43,10 @@ namespace EquitySipPlugin.Tests
 
             book.SelectedItem = Row("2", "Active");
             Assert.True(book.IsResumed);
+            Assert.False(book.IsPaused);
+
+            book.SelectedItem = Row("3", "Paused");
+            Assert.False(book.IsResumed);
         }
 
         [Theory]

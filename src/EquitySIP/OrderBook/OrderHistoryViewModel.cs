@@ -399,7 +399,7 @@ namespace EquitySipPlugin
             pItem.UnfilledSize = pItem.Quantity - pItem.TotalFillQty;
 
             if (orderParams.ShouldSerializeNoOfInstalments())
-                pItem.NoOfinst = ApiConstants.GetPluginDescription((OrderStatus)((int)orderParams.NoOfInstalments));
+                pItem.NoOfinst = orderParams.NoOfInstalments.ToString();
             pItem.IsRejected = !string.IsNullOrWhiteSpace(pItem.OrderText);
             if (orderParams.ShouldSerializeBlockDeal())
                 pItem.IsBlockDeal = orderParams.BlockDeal;

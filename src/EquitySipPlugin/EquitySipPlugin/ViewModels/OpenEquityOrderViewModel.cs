@@ -91,10 +91,8 @@ namespace EquitySipPlugin
                     return;
                 _selecteditem = value;
                 IsEquitySipItem = true;
-                if (SelectedItem?.Status == "Paused")
-                    IsPaused = true;
-                else if (SelectedItem?.Status == "Active")
-                    IsResumed = true;
+                IsPaused = SelectedItem?.Status == "Paused";
+                IsResumed = SelectedItem?.Status == "Active";
                 OnPropertyChanged(nameof(SelectedItem));
                 OnPropertyChanged(nameof(IsEquitySipItem));
             }

@@ -38,8 +38,8 @@ namespace EquitySipPlugin
 
             EquitySipPluginStores.NorenApi.NorenApi_RegisterRequest("esdets", new NorenApiResponse<SIPDetails>(OnGetSipBasketDetails), EquitySipPluginStores.NorenApi.GetRequestEndPoint());
 
-            unixTimestamp = ((DateTimeOffset)DateTime.Now).ToUnixTimeSeconds();
             timeStampMilliSecs = ((DateTimeOffset)DateTime.Now).ToUnixTimeMilliseconds();
+            unixTimestamp = timeStampMilliSecs / 1000;
             timeStampMilliSecs = (Int64.Parse(timeStampMilliSecs.ToString().Substring(unixTimestamp.ToString().Length))) * 1000000;
 
             req.Sipids = new UInt64[1];
@@ -64,8 +64,8 @@ namespace EquitySipPlugin
 
             EquitySipPluginStores.NorenApi.NorenApi_RegisterRequest("escn", new NorenApiResponse<SIPAck>(OnCancelSip), EquitySipPluginStores.NorenApi.GetRequestEndPoint());
 
-            unixTimestamp = ((DateTimeOffset)DateTime.Now).ToUnixTimeSeconds();
             timeStampMilliSecs = ((DateTimeOffset)DateTime.Now).ToUnixTimeMilliseconds();
+            unixTimestamp = timeStampMilliSecs / 1000;
             timeStampMilliSecs = (Int64.Parse(timeStampMilliSecs.ToString().Substring(unixTimestamp.ToString().Length))) * 1000000;
 
             req.Sipids = new UInt64[1];
@@ -114,8 +114,8 @@ namespace EquitySipPlugin
 
             EquitySipPluginStores.NorenApi.NorenApi_RegisterRequest("eslstDt", new NorenApiResponse<ByteFields>(OnGetSipsRecoveryResponse), EquitySipPluginStores.NorenApi.GetRequestEndPoint());
 
-            unixTimestamp = ((DateTimeOffset)DateTime.Now).ToUnixTimeSeconds();
             timeStampMilliSecs = ((DateTimeOffset)DateTime.Now).ToUnixTimeMilliseconds();
+            unixTimestamp = timeStampMilliSecs / 1000;
             timeStampMilliSecs = (Int64.Parse(timeStampMilliSecs.ToString().Substring(unixTimestamp.ToString().Length))) * 1000000;
 
             if (UserPrev == 2)
@@ -150,8 +150,8 @@ namespace EquitySipPlugin
 
             EquitySipPluginStores.NorenApi.NorenApi_RegisterRequest("eslstEx", new NorenApiResponse<ByteFields>(OnGetSipsRecoveryResponse), EquitySipPluginStores.NorenApi.GetRequestEndPoint());
 
-            unixTimestamp = ((DateTimeOffset)DateTime.Now).ToUnixTimeSeconds();
             timeStampMilliSecs = ((DateTimeOffset)DateTime.Now).ToUnixTimeMilliseconds();
+            unixTimestamp = timeStampMilliSecs / 1000;
             timeStampMilliSecs = (Int64.Parse(timeStampMilliSecs.ToString().Substring(unixTimestamp.ToString().Length))) * 1000000;
 
             if (UserPrev == 2)

@@ -36,6 +36,7 @@ namespace EquitySipPlugin
                         item.ScripData.Clear();
                     }
                     SipItemsList.Remove(item);
+                    CloseSipItemsList.Remove(item);
                 }
                 SipItemsMap.Remove(sipid);
             }
@@ -72,6 +73,7 @@ namespace EquitySipPlugin
                 foreach (EquitySIPItems item in SipItemsMap[sipid])
                 {
                     SipItemsList.Remove(item);
+                    CloseSipItemsList.Remove(item);
                 }
                 SipItemsMap.Remove(sipid);
             }
