@@ -336,7 +336,7 @@ namespace EquitySipPlugin
             {
                 if (scripdata != null)
                 {
-                    tdetails = scripdata.Exchange + "|" + scripdata.Token;
+                    tdetails = symbolexchkey;
                     if (EquityScripMap.ContainsKey(tdetails))
                     {
                         if (SipScripItemsList.Count == 0)
