@@ -57,7 +57,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _sipname = value;
-                RaisePropertyChangedEvent(Connstr.SipName);
+                RaisePropertyChangedEvent(SipRow.SipName);
 
                 RaisePropertyChangedEvent("SipName");
             }
@@ -76,7 +76,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _accid = value;
-                RaisePropertyChangedEvent(Connstr.AccId);
+                RaisePropertyChangedEvent(SipRow.AccId);
 
                 RaisePropertyChangedEvent("AccId");
             }
@@ -96,7 +96,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _userid = value;
-                RaisePropertyChangedEvent(Connstr.UserId);
+                RaisePropertyChangedEvent(SipRow.UserId);
 
                 RaisePropertyChangedEvent("UserId");
             }
@@ -115,7 +115,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _brokerid = value;
-                RaisePropertyChangedEvent(Connstr.BrokerId);
+                RaisePropertyChangedEvent(SipRow.BrokerId);
 
                 RaisePropertyChangedEvent("BrokerId");
             }
@@ -134,7 +134,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _regdate = value;
-                RaisePropertyChangedEvent(Connstr.RegDate);
+                RaisePropertyChangedEvent(SipRow.RegDate);
 
                 RaisePropertyChangedEvent("RegDate");
             }
@@ -152,7 +152,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _startdate = value;
-                RaisePropertyChangedEvent(Connstr.StartDate);
+                RaisePropertyChangedEvent(SipRow.StartDate);
 
                 RaisePropertyChangedEvent("StartDate");
             }
@@ -171,7 +171,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _startdatetime = value;
-                RaisePropertyChangedEvent(Connstr.StartDateTime);
+                RaisePropertyChangedEvent(SipRow.StartDateTime);
 
             }
         }
@@ -191,7 +191,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _frequency = value;
-                RaisePropertyChangedEvent(Connstr.Frequency);
+                RaisePropertyChangedEvent(SipRow.Frequency);
 
                 RaisePropertyChangedEvent("Frequency");
             }
@@ -210,7 +210,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _lregdate = value;
-                RaisePropertyChangedEvent(Connstr.lRegDate);
+                RaisePropertyChangedEvent(SipRow.lRegDate);
 
             }
         }
@@ -227,7 +227,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _checkstate = value;
-                RaisePropertyChangedEvent(Connstr.CheckState);
+                RaisePropertyChangedEvent(SipRow.CheckState);
 
                 RaisePropertyChangedEvent("CheckState");
             }
@@ -245,7 +245,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _endperiod = value;
-                RaisePropertyChangedEvent(Connstr.EndPeriod);
+                RaisePropertyChangedEvent(SipRow.EndPeriod);
 
                 RaisePropertyChangedEvent("EndPeriod");
             }
@@ -263,7 +263,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _sipid = value;
-                RaisePropertyChangedEvent(Connstr.SIPId);
+                RaisePropertyChangedEvent(SipRow.SIPId);
 
                 RaisePropertyChangedEvent("SIPId");
             }
@@ -282,7 +282,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _prevexecdate = value;
-                RaisePropertyChangedEvent(Connstr.Prevexecdate);
+                RaisePropertyChangedEvent(SipRow.Prevexecdate);
 
                 RaisePropertyChangedEvent("Prevexecdate");
             }
@@ -301,7 +301,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _duedate = value;
-                RaisePropertyChangedEvent(Connstr.DueDate);
+                RaisePropertyChangedEvent(SipRow.DueDate);
 
                 RaisePropertyChangedEvent("DueDate");
             }
@@ -321,7 +321,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _execdate = value;
-                RaisePropertyChangedEvent(Connstr.ExecDate);
+                RaisePropertyChangedEvent(SipRow.ExecDate);
 
                 RaisePropertyChangedEvent("ExecDate");
             }
@@ -340,7 +340,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _lprevexecdate = value;
-                RaisePropertyChangedEvent(Connstr.lPrevexecdate);
+                RaisePropertyChangedEvent(SipRow.lPrevexecdate);
 
             }
         }
@@ -358,7 +358,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _lduedate = value;
-                RaisePropertyChangedEvent(Connstr.lDueDate);
+                RaisePropertyChangedEvent(SipRow.lDueDate);
 
             }
         }
@@ -376,7 +376,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _lexecdate = value;
-                RaisePropertyChangedEvent(Connstr.lExecDate);
+                RaisePropertyChangedEvent(SipRow.lExecDate);
 
             }
         }
@@ -395,7 +395,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _period = value;
-                RaisePropertyChangedEvent(Connstr.Period);
+                RaisePropertyChangedEvent(SipRow.Period);
 
                 RaisePropertyChangedEvent("Period");
             }
@@ -413,7 +413,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _exchange = value;
-                RaisePropertyChangedEvent(Connstr.Exchange);
+                RaisePropertyChangedEvent(SipRow.Exchange);
 
                 RaisePropertyChangedEvent("Exchange");
             }
@@ -431,7 +431,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _trdsym = value;
-                RaisePropertyChangedEvent(Connstr.TrdSym);
+                RaisePropertyChangedEvent(SipRow.TrdSym);
 
             }
         }
@@ -448,7 +448,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _token = value;
-                RaisePropertyChangedEvent(Connstr.Token);
+                RaisePropertyChangedEvent(SipRow.Token);
 
             }
         }
@@ -466,7 +466,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _qty = value;
-                RaisePropertyChangedEvent(Connstr.Qty);
+                RaisePropertyChangedEvent(SipRow.Qty);
 
                 RaisePropertyChangedEvent("Qty");
             }
@@ -485,7 +485,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _price = value;
-                RaisePropertyChangedEvent(Connstr.Price);
+                RaisePropertyChangedEvent(SipRow.Price);
 
                 RaisePropertyChangedEvent("Price");
             }
@@ -503,7 +503,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _product = value;
-                RaisePropertyChangedEvent(Connstr.Product);
+                RaisePropertyChangedEvent(SipRow.Product);
 
             }
         }
@@ -521,7 +521,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _scripinfo = value;
-                RaisePropertyChangedEvent(Connstr.scripinfo);
+                RaisePropertyChangedEvent(SipRow.scripinfo);
                 RaisePropertyChangedEvent("scripinfo");
             }
         }
@@ -539,7 +539,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _isamount = value;
-                RaisePropertyChangedEvent(Connstr.IsAmount);
+                RaisePropertyChangedEvent(SipRow.IsAmount);
 
                 RaisePropertyChangedEvent("IsAmount");
             }
@@ -557,7 +557,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _isqty = value;
-                RaisePropertyChangedEvent(Connstr.IsQty);
+                RaisePropertyChangedEvent(SipRow.IsQty);
 
                 RaisePropertyChangedEvent("IsQty");
             }
@@ -575,7 +575,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _status = value;
-                RaisePropertyChangedEvent(Connstr.Status);
+                RaisePropertyChangedEvent(SipRow.Status);
 
                 RaisePropertyChangedEvent("Status");
             }
@@ -593,7 +593,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _isResumed = value;
-                RaisePropertyChangedEvent(Connstr.IsResumed);
+                RaisePropertyChangedEvent(SipRow.IsResumed);
 
             }
         }
@@ -611,7 +611,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _scripdata = value;
-                RaisePropertyChangedEvent(Connstr.ScripData);
+                RaisePropertyChangedEvent(SipRow.ScripData);
 
             }
         }
@@ -651,7 +651,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _exchange = value;
-                RaisePropertyChangedEvent(Connstr.Exchange);
+                RaisePropertyChangedEvent(SipRow.Exchange);
 
                 RaisePropertyChangedEvent("Exchange");
             }
@@ -669,7 +669,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _trdsym = value;
-                RaisePropertyChangedEvent(Connstr.TrdSym);
+                RaisePropertyChangedEvent(SipRow.TrdSym);
 
             }
         }
@@ -686,7 +686,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _token = value;
-                RaisePropertyChangedEvent(Connstr.Token);
+                RaisePropertyChangedEvent(SipRow.Token);
 
             }
         }
@@ -704,7 +704,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _qty = value;
-                RaisePropertyChangedEvent(Connstr.Qty);
+                RaisePropertyChangedEvent(SipRow.Qty);
 
                 RaisePropertyChangedEvent("Qty");
             }
@@ -723,7 +723,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _price = value;
-                RaisePropertyChangedEvent(Connstr.Price);
+                RaisePropertyChangedEvent(SipRow.Price);
 
                 RaisePropertyChangedEvent("Price");
             }
@@ -741,7 +741,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _product = value;
-                RaisePropertyChangedEvent(Connstr.Product);
+                RaisePropertyChangedEvent(SipRow.Product);
 
             }
         }
@@ -759,7 +759,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _scripinfo = value;
-                RaisePropertyChangedEvent(Connstr.scripinfo);
+                RaisePropertyChangedEvent(SipRow.scripinfo);
                 RaisePropertyChangedEvent("scripinfo");
             }
         }
@@ -777,7 +777,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _isamount = value;
-                RaisePropertyChangedEvent(Connstr.IsAmount);
+                RaisePropertyChangedEvent(SipRow.IsAmount);
 
                 RaisePropertyChangedEvent("IsAmount");
             }
@@ -795,7 +795,7 @@ namespace EquitySipPlugin
                     return;
                 }
                 _isqty = value;
-                RaisePropertyChangedEvent(Connstr.IsQty);
+                RaisePropertyChangedEvent(SipRow.IsQty);
 
                 RaisePropertyChangedEvent("IsQty");
             }

@@ -3,7 +3,7 @@ using System.ComponentModel;
 namespace EquitySipPlugin
 {
     // The change notices of the SIP book's rows, one per property.
-    public static class Connstr
+    public static class SipRow
     {
         public static readonly PropertyChangedEventArgs SipName = new PropertyChangedEventArgs(nameof(SipName));
         public static readonly PropertyChangedEventArgs AccId = new PropertyChangedEventArgs(nameof(AccId));
