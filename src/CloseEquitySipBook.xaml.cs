@@ -31,8 +31,8 @@ namespace EquitySipPlugin
                 return;
             if (e.Key == Key.Left && (Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control)
             {
-                bool toExpand = !((DevExpress.Xpf.Grid.GridViewBase)tableView).Grid.IsMasterRowExpanded(tableView.FocusedRowHandle);
-                ((DevExpress.Xpf.Grid.GridViewBase)tableView).Grid.SetMasterRowExpanded(tableView.FocusedRowHandle, toExpand);
+                bool toExpand = !tableView.Grid.IsMasterRowExpanded(tableView.FocusedRowHandle);
+                tableView.Grid.SetMasterRowExpanded(tableView.FocusedRowHandle, toExpand);
                 e.Handled = true;
             }
         }

@@ -31,7 +31,7 @@ namespace EquitySipPlugin
             get => _cmdCancelSip;
             set
             {
-                if (object.Equals((object) this._cmdCancelSip, (object) value))
+                if (object.Equals(this._cmdCancelSip, value))
                     return;
                 this._cmdCancelSip = value;
                 this.OnPropertyChanged(nameof(cmdCancelSip));
@@ -43,7 +43,7 @@ namespace EquitySipPlugin
             get => _cmdCreateNewSip;
             set
             {
-                if (object.Equals((object) this._cmdCreateNewSip, (object) value))
+                if (object.Equals(this._cmdCreateNewSip, value))
                     return;
                 this._cmdCreateNewSip = value;
                 this.OnPropertyChanged(nameof(cmdCreateNewSip));
@@ -54,7 +54,7 @@ namespace EquitySipPlugin
             get => _cmdModifySip;
             set
             {
-                if (object.Equals((object) this._cmdModifySip, (object) value))
+                if (object.Equals(this._cmdModifySip, value))
                     return;
                 this._cmdModifySip = value;
                 this.OnPropertyChanged(nameof(cmdModifySip));
@@ -65,7 +65,7 @@ namespace EquitySipPlugin
             get => _cmdRefreshSip;
             set
             {
-                if (object.Equals((object) this._cmdRefreshSip, (object) value))
+                if (object.Equals(this._cmdRefreshSip, value))
                     return;
                 this._cmdRefreshSip = value;
                 this.OnPropertyChanged(nameof(cmdRefreshSip));
@@ -77,7 +77,7 @@ namespace EquitySipPlugin
             get => _cmdPauseSip;
             set
             {
-                if (object.Equals((object) this._cmdPauseSip, (object) value))
+                if (object.Equals(this._cmdPauseSip, value))
                     return;
                 this._cmdPauseSip = value;
                 this.OnPropertyChanged(nameof(cmdPauseSip));
@@ -89,7 +89,7 @@ namespace EquitySipPlugin
             get => _cmdResumeSip;
             set
             {
-                if (object.Equals((object) this._cmdResumeSip, (object) value))
+                if (object.Equals(this._cmdResumeSip, value))
                     return;
                 this._cmdResumeSip = value;
                 this.OnPropertyChanged(nameof(cmdResumeSip));
@@ -98,12 +98,12 @@ namespace EquitySipPlugin
 
         public EquitySipBookViewModel()
         {
-            cmdCancelSip = new RelayCommand((Action)(() => this.CancelSip()));
-            cmdModifySip = new RelayCommand((Action)(() => this.ModifySip()));
-            cmdCreateNewSip = new RelayCommand((Action)(() => this.InitializeCreateSIPOrder()));
-            cmdRefreshSip = new RelayCommand((Action)(() => this.RefreshSip()));
-            cmdPauseSip = new RelayCommand((Action)(() => this.PauseSip()));
-            cmdResumeSip = new RelayCommand((Action)(() => this.ResumeSip()));
+            cmdCancelSip = new RelayCommand(() => this.CancelSip());
+            cmdModifySip = new RelayCommand(() => this.ModifySip());
+            cmdCreateNewSip = new RelayCommand(() => this.InitializeCreateSIPOrder());
+            cmdRefreshSip = new RelayCommand(() => this.RefreshSip());
+            cmdPauseSip = new RelayCommand(() => this.PauseSip());
+            cmdResumeSip = new RelayCommand(() => this.ResumeSip());
         }
 
         public bool IsEquitySipItem
@@ -123,7 +123,7 @@ namespace EquitySipPlugin
             get => _selecteditem;
             set
             {
-                if (object.Equals((object) _selecteditem, (object) value))
+                if (object.Equals(_selecteditem, value))
                     return;
                 _selecteditem = value;
                 IsEquitySipItem = true;
@@ -137,7 +137,7 @@ namespace EquitySipPlugin
             get => _selectedscripitem;
             set
             {
-                if (object.Equals((object) _selectedscripitem, (object) value))
+                if (object.Equals(_selectedscripitem, value))
                     return;
                 _selectedscripitem = value;
                 IsEquitySipItem = false;
@@ -151,17 +151,17 @@ namespace EquitySipPlugin
         public void InitializeOrdBookPanels()
         {
             docOpenOrdBook = new OpenEquitySipBook();
-            targetWin.EquiyBookLayoutManager.DockController.Dock((BaseLayoutItem) docOpenOrdBook, (BaseLayoutItem) targetWin?.EquityBookDocGrp, DockType.Left);
+            targetWin.EquiyBookLayoutManager.DockController.Dock(docOpenOrdBook, targetWin?.EquityBookDocGrp, DockType.Left);
             docCloseOrdBook = new CloseEquitySipBook();
-            targetWin?.EquiyBookLayoutManager.DockController.Dock((BaseLayoutItem) docCloseOrdBook, (BaseLayoutItem) targetWin?.EquityBookDocGrp, DockType.Right);
+            targetWin?.EquiyBookLayoutManager.DockController.Dock(docCloseOrdBook, targetWin?.EquityBookDocGrp, DockType.Right);
             EquitySipPluginStores.bOrderBookInitialized = true;
         }
 
         public void RefreshSip()
         {
             EquitySipPluginStores._Sipstore.CleartSipStore();
-            ReqHandler.GetSipOrdersDetailsOnRecovery(new OnResponse(this.OnGetSipsRecoveryDetailsResponse), EquitySipPluginStores.uftactions.GetUserPrivilege());
-            ReqHandler.GetClosedSipOrdersDetailsOnRecovery(new OnResponse(this.OnGetClosedSipsRecoveryDetailsResponse), EquitySipPluginStores.uftactions.GetUserPrivilege());
+            ReqHandler.GetSipOrdersDetailsOnRecovery(this.OnGetSipsRecoveryDetailsResponse, EquitySipPluginStores.uftactions.GetUserPrivilege());
+            ReqHandler.GetClosedSipOrdersDetailsOnRecovery(this.OnGetClosedSipsRecoveryDetailsResponse, EquitySipPluginStores.uftactions.GetUserPrivilege());
         }
         public void ModifySip()
         {
@@ -174,19 +174,19 @@ namespace EquitySipPlugin
                 EquitySipPluginStores._winCreateSip = new CreateEquitySipWin();
             EquitySipPluginStores._viewCreateSip.ResetCreateSIPUI();
             EquitySipPluginStores._viewCreateSip.LoadModifyOrder(selecteditem);
-            EquitySipPluginStores.uftactions.InvokeWindow((WindowBase) EquitySipPluginStores._winCreateSip, false);
+            EquitySipPluginStores.uftactions.InvokeWindow(EquitySipPluginStores._winCreateSip, false);
         }
         public void GetSipOrders()
         {
-            ReqHandler.GetSipOrdersDetailsOnRecovery(new OnResponse(this.OnGetSipsRecoveryDetailsResponse), EquitySipPluginStores.uftactions.GetUserPrivilege());
-            ReqHandler.GetClosedSipOrdersDetailsOnRecovery(new OnResponse(this.OnGetClosedSipsRecoveryDetailsResponse), EquitySipPluginStores.uftactions.GetUserPrivilege());
+            ReqHandler.GetSipOrdersDetailsOnRecovery(this.OnGetSipsRecoveryDetailsResponse, EquitySipPluginStores.uftactions.GetUserPrivilege());
+            ReqHandler.GetClosedSipOrdersDetailsOnRecovery(this.OnGetClosedSipsRecoveryDetailsResponse, EquitySipPluginStores.uftactions.GetUserPrivilege());
         }
         public void InitializeCreateSIPOrder()
         {
             if (EquitySipPluginStores._winCreateSip == null)
                 EquitySipPluginStores._winCreateSip = new CreateEquitySipWin();
             EquitySipPluginStores._viewCreateSip.ResetCreateSIPUI();
-            EquitySipPluginStores.uftactions.InvokeWindow((WindowBase) EquitySipPluginStores._winCreateSip, false);
+            EquitySipPluginStores.uftactions.InvokeWindow(EquitySipPluginStores._winCreateSip, false);
         }
 
         public void SetTargetWin(EquitySipBook win)
@@ -198,14 +198,14 @@ namespace EquitySipPlugin
         {
             string originalText = string.Empty;
             List<EquitySIPItems> equitySipItemsList = new List<EquitySIPItems>();
-            foreach (EquitySIPItems equitySipItems in (Collection<EquitySIPItems>) SipBookList)
+            foreach (EquitySIPItems equitySipItems in SipBookList)
             {
                 if (equitySipItems.CheckState)
                     equitySipItemsList.Add(equitySipItems);
             }
             if (equitySipItemsList.Count == 0)
             {
-                EquitySipPluginStores.uftactions.ShowMessageBox((Window) null, "Error", "Please select a SIP to cancel", ApiConstants.IconType.Information);
+                EquitySipPluginStores.uftactions.ShowMessageBox(null, "Error", "Please select a SIP to cancel", ApiConstants.IconType.Information);
             }
             else
             {
@@ -213,12 +213,12 @@ namespace EquitySipPlugin
                     originalText = "Do you want to cancel SIP : " + equitySipItemsList[0].SIPId + " ?";
                 else
                     originalText = "Do you want to cancel Selected SIP's?";
-                if (EquitySipPluginStores.uftactions.ShowMessageBoxDailog((Window) null, "Confirmation", originalText, ApiConstants.MsgBoxButtons.Yes_No) != 1)
+                if (EquitySipPluginStores.uftactions.ShowMessageBoxDailog(null, "Confirmation", originalText, ApiConstants.MsgBoxButtons.Yes_No) != 1)
                     return;
                 foreach (EquitySIPItems sipData in equitySipItemsList)
                 {
                     if (sipData != null)
-                        ReqHandler.SendCancelSip(new OnResponse(this.OnCancelSipResp), GeneralConvertor.GetULongValue(sipData.SIPId));
+                        ReqHandler.SendCancelSip(this.OnCancelSipResp, GeneralConvertor.GetULongValue(sipData.SIPId));
                 }
             }
         }
@@ -226,21 +226,21 @@ namespace EquitySipPlugin
         {
             string originalText = string.Empty;
             List<EquitySIPItems> equitySipItemsList = new List<EquitySIPItems>();
-            foreach (EquitySIPItems equitySipItems in (Collection<EquitySIPItems>) SipBookList)
+            foreach (EquitySIPItems equitySipItems in SipBookList)
             {
                 if (equitySipItems.CheckState && !(equitySipItems.Status != "Active"))
                     equitySipItemsList.Add(equitySipItems);
             }
             if (equitySipItemsList.Count == 0)
             {
-                EquitySipPluginStores.uftactions.ShowMessageBox((Window) null, "Error", "Please select Active SIP to Pause", ApiConstants.IconType.Information);
+                EquitySipPluginStores.uftactions.ShowMessageBox(null, "Error", "Please select Active SIP to Pause", ApiConstants.IconType.Information);
             }
             else
             {
                 if (equitySipItemsList.Count == 1)
                 {
                     string str = string.Empty;
-                    foreach (EquitySIPItems equitySipItems in (Collection<EquitySIPItems>) SipBookList)
+                    foreach (EquitySIPItems equitySipItems in SipBookList)
                     {
                         if (equitySipItems.SIPId == equitySipItemsList[0].SIPId)
                             str = str + equitySipItems.TrdSym + ",";
@@ -249,12 +249,12 @@ namespace EquitySipPlugin
                 }
                 else
                     originalText = "Do you want to pause Selected SIP's?";
-                if (EquitySipPluginStores.uftactions.ShowMessageBoxDailog((Window) null, "Confirmation", originalText, ApiConstants.MsgBoxButtons.Yes_No) != 1)
+                if (EquitySipPluginStores.uftactions.ShowMessageBoxDailog(null, "Confirmation", originalText, ApiConstants.MsgBoxButtons.Yes_No) != 1)
                     return;
                 foreach (EquitySIPItems equitySipItems in equitySipItemsList)
                 {
                     if (equitySipItems != null)
-                        ReqHandler.SendPauseSipRequest(equitySipItems.SIPId, new OnResponse(this.OnPauseSipResp));
+                        ReqHandler.SendPauseSipRequest(equitySipItems.SIPId, this.OnPauseSipResp);
                 }
             }
         }
@@ -262,14 +262,14 @@ namespace EquitySipPlugin
         {
             string originalText2 = string.Empty;
             List<EquitySIPItems> equitySipItemsList = new List<EquitySIPItems>();
-            foreach (EquitySIPItems equitySipItems in (Collection<EquitySIPItems>) SipBookList)
+            foreach (EquitySIPItems equitySipItems in SipBookList)
             {
                 if (equitySipItems.CheckState && !(equitySipItems.Status != "Paused"))
                     equitySipItemsList.Add(equitySipItems);
             }
             if (equitySipItemsList.Count == 0)
             {
-                EquitySipPluginStores.uftactions.ShowMessageBox((Window) null, "Error", "Please select Paused SIP to Resume", ApiConstants.IconType.Information);
+                EquitySipPluginStores.uftactions.ShowMessageBox(null, "Error", "Please select Paused SIP to Resume", ApiConstants.IconType.Information);
             }
             else
             {
@@ -277,30 +277,30 @@ namespace EquitySipPlugin
                     originalText2 = "Do you want to Resume SIP : " + equitySipItemsList[0].SIPId + " ?";
                 else
                     originalText2 = "Do you want to Resume Selected SIP's?";
-                if (EquitySipPluginStores.uftactions.ShowMessageBoxDailog((Window) null, "Confirmation", originalText2, ApiConstants.MsgBoxButtons.Yes_No) != 1)
+                if (EquitySipPluginStores.uftactions.ShowMessageBoxDailog(null, "Confirmation", originalText2, ApiConstants.MsgBoxButtons.Yes_No) != 1)
                     return;
                 foreach (EquitySIPItems equitySipItems in equitySipItemsList)
                 {
                     if (equitySipItems != null)
-                        ReqHandler.SendResumeSipRequest(equitySipItems.SIPId, new OnResponse(this.OnResumeSipResp));
+                        ReqHandler.SendResumeSipRequest(equitySipItems.SIPId, this.OnResumeSipResp);
                 }
             }
         }
         public void OnCancelSipResp(IExtensible Response, bool IsEndofResp, byte[] EchoBack, byte[] Payload)
         {
             SIPAck SipData = Response as SIPAck;
-            Application.Current.Dispatcher.Invoke((Action) (() =>
+            Application.Current.Dispatcher.Invoke(() =>
             {
                 if (IsEndofResp || SipData == null || !(SipData.ReqStatus == "OK"))
                     return;
                 EquitySipPluginStores.NorenApi.Noren_AddToLog("SIP: " + SipData.Sipids[0].ToString() + " Cancelled Successfully");
                 EquitySipPluginStores._Sipstore.DeleteInvalidData(SipData.Sipids[0].ToString());
-            }));
+            });
         }
         public void OnResumeSipResp(IExtensible Response, bool IsEndofResp, byte[] EchoBack, byte[] Payload)
         {
             SIPAck SipData = Response as SIPAck;
-            Application.Current.Dispatcher.Invoke((Action) (() =>
+            Application.Current.Dispatcher.Invoke(() =>
             {
                 if (IsEndofResp || SipData == null)
                     return;
@@ -311,12 +311,12 @@ namespace EquitySipPlugin
                 }
                 else
                     EquitySipPluginStores.NorenApi.Noren_AddToLog("SIP: " + SipData.Sipids[0].ToString() + " Resume Failed Rejection Reason: " + SipData.RejReason);
-            }));
+            });
         }
         public void OnPauseSipResp(IExtensible Response, bool IsEndofResp, byte[] EchoBack, byte[] Payload)
         {
             SIPAck SipData = Response as SIPAck;
-            Application.Current.Dispatcher.Invoke((Action) (() =>
+            Application.Current.Dispatcher.Invoke(() =>
             {
                 if (IsEndofResp || SipData == null)
                     return;
@@ -327,28 +327,28 @@ namespace EquitySipPlugin
                 }
                 else
                     EquitySipPluginStores.NorenApi.Noren_AddToLog("SIP: " + SipData.Sipids[0].ToString() + " Pause Failed Rejection Reason: " + SipData.RejReason);
-            }));
+            });
         }
         public void OnGetSipsRecoveryResponse(IExtensible Response, bool IsEndofResp, byte[] EchoBack, byte[] Payload)
         {
             SIPAck SipData = Response as SIPAck;
-            Application.Current.Dispatcher.Invoke((Action) (() =>
+            Application.Current.Dispatcher.Invoke(() =>
             {
                 if (!IsEndofResp)
                 {
                     if (SipData == null)
                         return;
                     foreach (ulong sipid in SipData.Sipids)
-                        ReqHandler.GetSipBasketDetails(new OnResponse(this.OnGetSipBasketDetailsResponse), sipid);
+                        ReqHandler.GetSipBasketDetails(this.OnGetSipBasketDetailsResponse, sipid);
                 }
                 else
                     EquitySipPluginStores.NorenApi.Noren_AddToLog("Response received for Get SIP List");
-            }));
+            });
         }
         public void OnGetSipsRecoveryDetailsResponse(IExtensible Response, bool IsEndofResp, byte[] EchoBack, byte[] Payload)
         {
             ByteFields keyfields = Response as ByteFields;
-            Application.Current.Dispatcher.Invoke((Action) (() =>
+            Application.Current.Dispatcher.Invoke(() =>
             {
                 if (!IsEndofResp)
                 {
@@ -364,12 +364,12 @@ namespace EquitySipPlugin
                 }
                 else
                     EquitySipPluginStores.NorenApi.Noren_AddToLog("Response received for Get SIP List");
-            }));
+            });
         }
         public void OnGetClosedSipsRecoveryDetailsResponse(IExtensible Response, bool IsEndofResp, byte[] EchoBack, byte[] Payload)
         {
             ByteFields keyfields = Response as ByteFields;
-            Application.Current.Dispatcher.Invoke((Action) (() =>
+            Application.Current.Dispatcher.Invoke(() =>
             {
                 if (!IsEndofResp)
                 {
@@ -385,14 +385,14 @@ namespace EquitySipPlugin
                 }
                 else
                     EquitySipPluginStores.NorenApi.Noren_AddToLog("Response received for Get SIP List");
-            }));
+            });
         }
 
         public void OnGetSipBasketDetailsResponse(IExtensible Response, bool IsEndofResp, byte[] EchoBack, byte[] Payload)
         {
             string sipid = string.Empty;
             SIPDetails SipData = Response as SIPDetails;
-            Application.Current.Dispatcher.Invoke((Action)(() =>
+            Application.Current.Dispatcher.Invoke(() =>
             {
                 if (EchoBack != null)
                     sipid = System.Text.Encoding.ASCII.GetString(EchoBack);
@@ -408,7 +408,7 @@ namespace EquitySipPlugin
                 {
                     EquitySipPluginStores._Sipstore.DeleteInvalidData(sipid);
                 }
-            }));
+            });
         }
     }
 }

@@ -31,7 +31,7 @@ namespace EquitySipPlugin
         {
             docCreateSIp = new CreateEquitySipWin();
             docSipBook = new EquitySipBook();
-            targetWin?.SipLayoutManager.DockController.Dock((BaseLayoutItem) docSipBook, (BaseLayoutItem) targetWin?.SIPDocGrp, DockType.Right);
+            targetWin?.SipLayoutManager.DockController.Dock(docSipBook, targetWin?.SIPDocGrp, DockType.Right);
             EquitySipPluginStores.bInitializeSuccess = true;
         }
 

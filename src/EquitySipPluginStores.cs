@@ -116,7 +116,7 @@ namespace EquitySipPlugin
             string[] sToken = key.Split('|');
             if (sToken.Length > 1 && sToken.Length < 3)
             {
-                int iToken = 0; ;
+                int iToken = 0;
                 if (!int.TryParse(sToken[1], out iToken))
                     return "##ERROR##";
                 if (sToken[0] == "NSE")

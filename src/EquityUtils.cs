@@ -69,7 +69,7 @@ namespace EquitySipPlugin
             {
                 using (var stream = new MemoryStream(record))
                 {
-                    return (T)Convert.ChangeType(Serializer.Deserialize<T>(stream), typeof(T));
+                    return Serializer.Deserialize<T>(stream);
                 }
             }
             catch (Exception)
@@ -112,12 +112,10 @@ namespace EquitySipPlugin
         {
             try
             {
-                var strRet = strDef;
                 if (lValue <= 0)
-                    return strRet;
+                    return strDef;
 
-                strRet = TimeZoneInfo.ConvertTimeFromUtc(FromUnixTime(lValue), INDIAN_ZONE).ToString("dd-MM-yyyy");
-                return strRet;
+                return TimeZoneInfo.ConvertTimeFromUtc(FromUnixTime(lValue), INDIAN_ZONE).ToString("dd-MM-yyyy");
             }
             catch (Exception )
             {
@@ -129,8 +127,7 @@ namespace EquitySipPlugin
         {
 
             var data = TimeZoneInfo.Local.GetUtcOffset(StartDateSelected).TotalHours;
-            var unixtimestamp = (ulong)((DateTimeOffset)StartDateSelected.ToUniversalTime().AddHours(data - 5.5)).ToUnixTimeSeconds();
-            return unixtimestamp;
+            return (ulong)((DateTimeOffset)StartDateSelected.ToUniversalTime().AddHours(data - 5.5)).ToUnixTimeSeconds();
         }
 
         public static bool ValidateQtyForLotSize(long lQty, NorenPlugin.ScripData scripData, string strAbt, Window Win = null, bool ShowErr = false, bool AddLog = false)

@@ -87,7 +87,7 @@ namespace EquitySipPlugin
             get => _selecteditem;
             set
             {
-                if (Equals((object) _selecteditem, (object) value))
+                if (Equals(_selecteditem, value))
                     return;
                 _selecteditem = value;
                 IsEquitySipItem = true;
@@ -103,7 +103,7 @@ namespace EquitySipPlugin
             get => _selectedscripitem;
             set
             {
-                if (Equals((object) _selectedscripitem, (object) value))
+                if (Equals(_selectedscripitem, value))
                     return;
                 _selectedscripitem = value;
                 IsEquitySipItem = false;
@@ -126,13 +126,13 @@ namespace EquitySipPlugin
 
         public OpenEquityOrderViewModel()
         {
-            cmdCheckAll = new RelayCommand((Action)(() => this.SetBasketCheckState(true)));
-            cmdUnCheckAll = new RelayCommand((Action)(() => this.SetBasketCheckState(false)));
-            cmdOpenSipOrdHistory = new RelayCommand((Action)(() => this.OpenSipOrderHistory()));
+            cmdCheckAll = new RelayCommand(() => this.SetBasketCheckState(true));
+            cmdUnCheckAll = new RelayCommand(() => this.SetBasketCheckState(false));
+            cmdOpenSipOrdHistory = new RelayCommand(() => this.OpenSipOrderHistory());
         }
         public void SetBasketCheckState(bool bState)
         {
-            foreach (EquitySIPItems equitySipItems in (Collection<EquitySIPItems>) SipBookList)
+            foreach (EquitySIPItems equitySipItems in SipBookList)
                 equitySipItems.CheckState = bState;
         }
         public void OpenSipOrderHistory()

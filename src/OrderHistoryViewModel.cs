@@ -116,9 +116,7 @@ namespace EquitySipPlugin
                     return;
 
                 bIsDataPresent = true;
-                OrderHistItem orderHist = null;
-
-                orderHist = GetEquitySipItem(safHistoryParams);
+                OrderHistItem orderHist = GetEquitySipItem(safHistoryParams);
                 if (orderHist == null) return;
                 if (OrdInfo == null)
                 {
@@ -408,7 +406,7 @@ namespace EquitySipPlugin
 
         public void OnGetOrderHistory(IExtensible Response, bool IsEndofResp, byte[] EchoBack, byte[] Payload)
         {
-            Application.Current.Dispatcher.Invoke((Action)delegate
+            Application.Current.Dispatcher.Invoke(delegate
             {
                 if (!IsEndofResp)
                 {

@@ -120,7 +120,7 @@ namespace EquitySipPlugin
 
             if (UserPrev == 2)
             {
-                req.BrokerId = EquitySipPluginStores.NorenApi.GetBrokerId(); ;
+                req.BrokerId = EquitySipPluginStores.NorenApi.GetBrokerId();
             }
             else if (UserPrev == 3 || UserPrev == 4)
             {
@@ -156,7 +156,7 @@ namespace EquitySipPlugin
 
             if (UserPrev == 2)
             {
-                req.BrokerId = EquitySipPluginStores.NorenApi.GetBrokerId(); ;
+                req.BrokerId = EquitySipPluginStores.NorenApi.GetBrokerId();
             }
             else if (UserPrev == 3 || UserPrev == 4)
             {

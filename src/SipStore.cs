@@ -364,8 +364,6 @@ namespace EquitySipPlugin
                 return;
             }
 
-            var strOrdNum = OrderNum;
-
             if (EquitySipPluginStores._viewOrderHistory == null)
             {
                 EquitySipPluginStores._viewOrderHistory = new OrderHistoryViewModel();
@@ -374,7 +372,7 @@ namespace EquitySipPlugin
             EquitySipPluginStores._viewOrderHistory?.ClearPrevOrderHistory();
             EquitySipPluginStores._viewOrderHistory?.SetTradingSymbol(strTrdSymb);
 
-            ReqHandler.GetSipOrderHistory(EquitySipPluginStores._viewOrderHistory.OnGetOrderHistory, strOrdNum);
+            ReqHandler.GetSipOrderHistory(EquitySipPluginStores._viewOrderHistory.OnGetOrderHistory, OrderNum);
         }
     }
 }

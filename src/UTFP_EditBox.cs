@@ -141,8 +141,7 @@ namespace EquitySipPlugin
                 {
                     Int64.TryParse(Text, out Int64 Qty);
                     Qty += bLotQty;
-                    string qty = Qty.ToString();
-                    Text = qty;
+                    Text = Qty.ToString();
                     CaretIndex = Text.Length;
                 }
                 else if (SetASPriceFeild)
