@@ -1,6 +1,7 @@
 using FontAwesome.WPF;
 using NorenPlugin;
 using static NorenPlugin.ApiConstants;
+using static EquitySipPlugin.EquitySipConstants;
 using OmsProtos;
 using ProtoBuf;
 using System;
@@ -144,8 +145,8 @@ namespace EquitySipPlugin
                 Exchange = EnabledExch[0];
             }
 
-            InvestTypeList.Add("Amount");
-            InvestTypeList.Add("Quantity");
+            InvestTypeList.Add(AMOUNT);
+            InvestTypeList.Add(QUANTITY);
             SelectedInvestType = InvestTypeList[0];
         }
         public void LoadModifyScripItem()
@@ -161,12 +162,12 @@ namespace EquitySipPlugin
 
             if (SelectedItem.IsAmount)
             {
-                SelectedInvestType = "Amount";
+                SelectedInvestType = AMOUNT;
                 Price = (GeneralConvertor.GetDoubleValue(SelectedItem.Price));
             }
             else
             {
-                SelectedInvestType = "Quantity";
+                SelectedInvestType = QUANTITY;
                 Qty = (GeneralConvertor.GetLongValue(SelectedItem.Qty));
             }
 
@@ -254,7 +255,7 @@ namespace EquitySipPlugin
                     basketDetailMsg.ExchSeg = sipscrips.Exchange;
                     basketDetailMsg.Token = sipscrips.Token;
                     basketDetailMsg.TradingSymbol = sipscrips.TrdSym;
-                    basketDetailMsg.Product = "C";
+                    basketDetailMsg.Product = PRODUCT_C;
                     if (sipscrips.IsQty)
                     {
                         basketDetailMsg.QtyToFill = GeneralConvertor.GetLongValue(sipscrips.Qty);

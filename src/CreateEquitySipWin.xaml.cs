@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
+using static EquitySipPlugin.EquitySipConstants;
 
 namespace EquitySipPlugin
 {
@@ -101,14 +102,14 @@ namespace EquitySipPlugin
                 return;
             SelectedExchange = comboInvestType.SelectedItem.ToString();
 
-            if (SelectedExchange == "Amount")
+            if (SelectedExchange == AMOUNT)
             {
                 ViewCreateSip.IsAmount = true;
                 ViewCreateSip.IsQty = false;
                 QtyTxt.Text = string.Empty;
                 ViewCreateSip.Qty = 0;
             }
-            else if (SelectedExchange == "Quantity")
+            else if (SelectedExchange == QUANTITY)
             {
                 ViewCreateSip.IsAmount = false;
                 ViewCreateSip.IsQty = true;

@@ -8,6 +8,7 @@ using DevExpress.Xpf.Layout.Core;
 using NorenPlugin;
 using OmsProtos;
 using ProtoBuf;
+using static EquitySipPlugin.EquitySipConstants;
 
 namespace EquitySipPlugin
 {
@@ -228,7 +229,7 @@ namespace EquitySipPlugin
             List<EquitySIPItems> equitySipItemsList = new List<EquitySIPItems>();
             foreach (EquitySIPItems equitySipItems in SipBookList)
             {
-                if (equitySipItems.CheckState && !(equitySipItems.Status != "Active"))
+                if (equitySipItems.CheckState && equitySipItems.Status == ACTIVE)
                     equitySipItemsList.Add(equitySipItems);
             }
             if (equitySipItemsList.Count == 0)
@@ -264,7 +265,7 @@ namespace EquitySipPlugin
             List<EquitySIPItems> equitySipItemsList = new List<EquitySIPItems>();
             foreach (EquitySIPItems equitySipItems in SipBookList)
             {
-                if (equitySipItems.CheckState && !(equitySipItems.Status != "Paused"))
+                if (equitySipItems.CheckState && equitySipItems.Status == PAUSED)
                     equitySipItemsList.Add(equitySipItems);
             }
             if (equitySipItemsList.Count == 0)
@@ -291,7 +292,7 @@ namespace EquitySipPlugin
             SIPAck SipData = Response as SIPAck;
             Application.Current.Dispatcher.Invoke(() =>
             {
-                if (IsEndofResp || SipData == null || !(SipData.ReqStatus == "OK"))
+                if (IsEndofResp || SipData == null || SipData.ReqStatus != "OK")
                     return;
                 EquitySipPluginStores.NorenApi.Noren_AddToLog("SIP: " + SipData.Sipids[0].ToString() + " Cancelled Successfully");
                 EquitySipPluginStores._Sipstore.DeleteInvalidData(SipData.Sipids[0].ToString());
@@ -404,7 +405,7 @@ namespace EquitySipPlugin
                         EquitySipPluginStores.NorenApi.Noren_AddToLog("Response received for Get SIP details: " + SipData._Internal.Sipid.ToString());
                     }
                 }
-                else if (Payload[0] == 2)
+                else if (Payload[0] == (byte)MsgDelimiter.DELIMITER_DB)
                 {
                     EquitySipPluginStores._Sipstore.DeleteInvalidData(sipid);
                 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using DevExpress.Xpf.Core;
 using NorenPlugin;
+using static EquitySipPlugin.EquitySipConstants;
 
 namespace EquitySipPlugin
 {
@@ -91,8 +92,8 @@ namespace EquitySipPlugin
                     return;
                 _selecteditem = value;
                 IsEquitySipItem = true;
-                IsPaused = SelectedItem?.Status == "Paused";
-                IsResumed = SelectedItem?.Status == "Active";
+                IsPaused = SelectedItem?.Status == PAUSED;
+                IsResumed = SelectedItem?.Status == ACTIVE;
                 OnPropertyChanged(nameof(SelectedItem));
                 OnPropertyChanged(nameof(IsEquitySipItem));
             }

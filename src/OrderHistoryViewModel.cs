@@ -347,9 +347,9 @@ namespace EquitySipPlugin
                 pItem.CurUser = orderParams.SrcUserId;
             }
             if (orderParams.ShouldSerializeAmo())
-                pItem.IsAmoOrder = orderParams.Amo ? "Pre AMO" : string.Empty;
+                pItem.IsAmoOrder = orderParams.Amo ? UI_PRE_AMO : string.Empty;
             if (orderParams.ShouldSerializeMinRedemFlag())
-                pItem.IsAmoOrder = (orderParams.MinRedemFlag && orderParams.Amo) ? "AMO" : string.Empty;
+                pItem.IsAmoOrder = (orderParams.MinRedemFlag && orderParams.Amo) ? UI_AMO : string.Empty;
             if (orderParams.ShouldSerializeTotalFillQty())
                 pItem.TotalFillQty = GeneralConvertor.GetDisplayQty.Invoke(orderParams.TotalFillQty, scripData);
             if (orderParams.ShouldSerializeExchUserInfo())

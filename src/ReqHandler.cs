@@ -3,6 +3,7 @@ using System.Text;
 
 using NorenPlugin;
 using OmsProtos;
+using static EquitySipPlugin.EquitySipConstants;
 
 
 
@@ -13,20 +14,20 @@ namespace EquitySipPlugin
         public static bool PlaceSipBasket(OnResponse OnGetPlceBasketResponse, SIPDetails sipdetails)
         {
 
-            EquitySipPluginStores.NorenApi.NorenApi_RegisterRequest("esreg", new NorenApiResponse<SIPAck>(OnGetPlceBasketResponse), EquitySipPluginStores.NorenApi.GetRequestEndPoint());
+            EquitySipPluginStores.NorenApi.NorenApi_RegisterRequest(NORENUI_PLACE_EQUITY_SIP, new NorenApiResponse<SIPAck>(OnGetPlceBasketResponse), EquitySipPluginStores.NorenApi.GetRequestEndPoint());
             byte[] plb_data = EquityUtils.ProtoSerialize<SIPDetails>(sipdetails);
 
-            EquitySipPluginStores.NorenApi.NorenApi_SendRequest("Place Equity Sip", EquitySipPluginStores.NorenApi.GetRequestEndPoint(), "esreg", plb_data, null);
+            EquitySipPluginStores.NorenApi.NorenApi_SendRequest("Place Equity Sip", EquitySipPluginStores.NorenApi.GetRequestEndPoint(), NORENUI_PLACE_EQUITY_SIP, plb_data, null);
             return true;
         }
 
         public static bool PlaceModifySipBasket(OnResponse OnGetPlceBasketResponse, SIPDetails sipdetails)
         {
 
-            EquitySipPluginStores.NorenApi.NorenApi_RegisterRequest("esmod", new NorenApiResponse<SIPAck>(OnGetPlceBasketResponse), EquitySipPluginStores.NorenApi.GetRequestEndPoint());
+            EquitySipPluginStores.NorenApi.NorenApi_RegisterRequest(NORENUI_PLACE_MODIFY_SIP, new NorenApiResponse<SIPAck>(OnGetPlceBasketResponse), EquitySipPluginStores.NorenApi.GetRequestEndPoint());
             byte[] plb_data = EquityUtils.ProtoSerialize<SIPDetails>(sipdetails);
             byte[] plb_headerdata = Encoding.ASCII.GetBytes(sipdetails._Internal.Sipid.ToString());
-            EquitySipPluginStores.NorenApi.NorenApi_SendRequest("Modify Equity Sip", EquitySipPluginStores.NorenApi.GetRequestEndPoint(), "esmod", plb_data,plb_headerdata);
+            EquitySipPluginStores.NorenApi.NorenApi_SendRequest("Modify Equity Sip", EquitySipPluginStores.NorenApi.GetRequestEndPoint(), NORENUI_PLACE_MODIFY_SIP, plb_data,plb_headerdata);
             return true;
         }
 
@@ -36,7 +37,7 @@ namespace EquitySipPlugin
             Int64 timeStampMilliSecs = 0;
             SIPAck req = new SIPAck();
 
-            EquitySipPluginStores.NorenApi.NorenApi_RegisterRequest("esdets", new NorenApiResponse<SIPDetails>(OnGetSipBasketDetails), EquitySipPluginStores.NorenApi.GetRequestEndPoint());
+            EquitySipPluginStores.NorenApi.NorenApi_RegisterRequest(NORENUI_GET_SIP_DETAILS, new NorenApiResponse<SIPDetails>(OnGetSipBasketDetails), EquitySipPluginStores.NorenApi.GetRequestEndPoint());
 
             timeStampMilliSecs = ((DateTimeOffset)DateTime.Now).ToUnixTimeMilliseconds();
             unixTimestamp = timeStampMilliSecs / 1000;
@@ -52,7 +53,7 @@ namespace EquitySipPlugin
 
             byte[] plb_headerdata = Encoding.ASCII.GetBytes(SipId.ToString());
           
-            EquitySipPluginStores.NorenApi.NorenApi_SendRequest("Get SIP Details :" + SipId.ToString(), EquitySipPluginStores.NorenApi.GetRequestEndPoint(), "esdets", plb_data,plb_headerdata);
+            EquitySipPluginStores.NorenApi.NorenApi_SendRequest("Get SIP Details :" + SipId.ToString(), EquitySipPluginStores.NorenApi.GetRequestEndPoint(), NORENUI_GET_SIP_DETAILS, plb_data,plb_headerdata);
             return true;
         }
 
@@ -62,7 +63,7 @@ namespace EquitySipPlugin
             Int64 timeStampMilliSecs = 0;
             SIPAck req = new SIPAck();
 
-            EquitySipPluginStores.NorenApi.NorenApi_RegisterRequest("escn", new NorenApiResponse<SIPAck>(OnCancelSip), EquitySipPluginStores.NorenApi.GetRequestEndPoint());
+            EquitySipPluginStores.NorenApi.NorenApi_RegisterRequest(NORENUI_CANCEL_SIP, new NorenApiResponse<SIPAck>(OnCancelSip), EquitySipPluginStores.NorenApi.GetRequestEndPoint());
 
             timeStampMilliSecs = ((DateTimeOffset)DateTime.Now).ToUnixTimeMilliseconds();
             unixTimestamp = timeStampMilliSecs / 1000;
@@ -76,7 +77,7 @@ namespace EquitySipPlugin
             req.SrcBrokerId = EquitySipPluginStores.NorenApi.GetBrokerId();
             byte[] plb_data = EquityUtils.ProtoSerialize<SIPAck>(req);
 
-            EquitySipPluginStores.NorenApi.NorenApi_SendRequest("Cancel SIP :" + SipId.ToString(), EquitySipPluginStores.NorenApi.GetRequestEndPoint(), "escn", plb_data, null);
+            EquitySipPluginStores.NorenApi.NorenApi_SendRequest("Cancel SIP :" + SipId.ToString(), EquitySipPluginStores.NorenApi.GetRequestEndPoint(), NORENUI_CANCEL_SIP, plb_data, null);
             return true;
         }
 
@@ -84,7 +85,7 @@ namespace EquitySipPlugin
         {
             SIPAck req = new SIPAck();
 
-            EquitySipPluginStores.NorenApi.NorenApi_RegisterRequest("eslst", new NorenApiResponse<SIPAck>(OnGetSipsRecoveryResponse), EquitySipPluginStores.NorenApi.GetRequestEndPoint());
+            EquitySipPluginStores.NorenApi.NorenApi_RegisterRequest(NORENUI_GET_SIP_LIST, new NorenApiResponse<SIPAck>(OnGetSipsRecoveryResponse), EquitySipPluginStores.NorenApi.GetRequestEndPoint());
 
             if (UserPrev == 1 || UserPrev == 2)
             {
@@ -94,14 +95,14 @@ namespace EquitySipPlugin
             {
                 req.UserId = EquitySipPluginStores.NorenApi.GetUserId();
             }
-            else if (UserPrev == 5)
+            else if (UserPrev == UserPrivilege.Client)
             {
                 req.AcctId = EquitySipPluginStores.uftactions.GetAccountIds()[0];
             }
 
             byte[] plb_data = EquityUtils.ProtoSerialize<SIPAck>(req);
 
-            EquitySipPluginStores.NorenApi.NorenApi_SendRequest("Get  Sip List ", EquitySipPluginStores.NorenApi.GetRequestEndPoint(), "eslst", plb_data, null);
+            EquitySipPluginStores.NorenApi.NorenApi_SendRequest("Get  Sip List ", EquitySipPluginStores.NorenApi.GetRequestEndPoint(), NORENUI_GET_SIP_LIST, plb_data, null);
 
             return true;
         }
@@ -112,7 +113,7 @@ namespace EquitySipPlugin
             Int64 timeStampMilliSecs = 0;
             SIPAck req = new SIPAck();
 
-            EquitySipPluginStores.NorenApi.NorenApi_RegisterRequest("eslstDt", new NorenApiResponse<ByteFields>(OnGetSipsRecoveryResponse), EquitySipPluginStores.NorenApi.GetRequestEndPoint());
+            EquitySipPluginStores.NorenApi.NorenApi_RegisterRequest(NORENUI_GET_SIP_LIST_DETAILS, new NorenApiResponse<ByteFields>(OnGetSipsRecoveryResponse), EquitySipPluginStores.NorenApi.GetRequestEndPoint());
 
             timeStampMilliSecs = ((DateTimeOffset)DateTime.Now).ToUnixTimeMilliseconds();
             unixTimestamp = timeStampMilliSecs / 1000;
@@ -126,7 +127,7 @@ namespace EquitySipPlugin
             {
                 req.UserId = EquitySipPluginStores.NorenApi.GetUserId();
             }
-            else if (UserPrev == 5)
+            else if (UserPrev == UserPrivilege.Client)
             {
                 req.AcctId = EquitySipPluginStores.uftactions.GetAccountIds()[0];
             }
@@ -137,7 +138,7 @@ namespace EquitySipPlugin
             req.SrcBrokerId = EquitySipPluginStores.NorenApi.GetBrokerId();
             byte[] plb_data = EquityUtils.ProtoSerialize<SIPAck>(req);
 
-            EquitySipPluginStores.NorenApi.NorenApi_SendRequest("Get Sip List Details", EquitySipPluginStores.NorenApi.GetRequestEndPoint(), "eslstDt", plb_data, null);
+            EquitySipPluginStores.NorenApi.NorenApi_SendRequest("Get Sip List Details", EquitySipPluginStores.NorenApi.GetRequestEndPoint(), NORENUI_GET_SIP_LIST_DETAILS, plb_data, null);
 
             return true;
         }
@@ -148,7 +149,7 @@ namespace EquitySipPlugin
             Int64 timeStampMilliSecs = 0;
             SIPAck req = new SIPAck();
 
-            EquitySipPluginStores.NorenApi.NorenApi_RegisterRequest("eslstEx", new NorenApiResponse<ByteFields>(OnGetSipsRecoveryResponse), EquitySipPluginStores.NorenApi.GetRequestEndPoint());
+            EquitySipPluginStores.NorenApi.NorenApi_RegisterRequest(NORENUI_GET_CLOSED_SIP_LIST_DETAILS, new NorenApiResponse<ByteFields>(OnGetSipsRecoveryResponse), EquitySipPluginStores.NorenApi.GetRequestEndPoint());
 
             timeStampMilliSecs = ((DateTimeOffset)DateTime.Now).ToUnixTimeMilliseconds();
             unixTimestamp = timeStampMilliSecs / 1000;
@@ -162,7 +163,7 @@ namespace EquitySipPlugin
             {
                 req.UserId = EquitySipPluginStores.NorenApi.GetUserId();
             }
-            else if (UserPrev == 5)
+            else if (UserPrev == UserPrivilege.Client)
             {
                 req.AcctId = EquitySipPluginStores.uftactions.GetAccountIds()[0];
             }
@@ -173,7 +174,7 @@ namespace EquitySipPlugin
             req.SrcBrokerId = EquitySipPluginStores.NorenApi.GetBrokerId();
             byte[] plb_data = EquityUtils.ProtoSerialize<SIPAck>(req);
 
-            EquitySipPluginStores.NorenApi.NorenApi_SendRequest("Get Closed Sip List Details", EquitySipPluginStores.NorenApi.GetRequestEndPoint(), "eslstEx", plb_data, null);
+            EquitySipPluginStores.NorenApi.NorenApi_SendRequest("Get Closed Sip List Details", EquitySipPluginStores.NorenApi.GetRequestEndPoint(), NORENUI_GET_CLOSED_SIP_LIST_DETAILS, plb_data, null);
 
             return true;
         }
@@ -183,10 +184,10 @@ namespace EquitySipPlugin
             ReportGet req = new ReportGet();
             req.Sipid = GeneralConvertor.GetULongValue(strOrdNum);
 
-            EquitySipPluginStores.NorenApi.NorenApi_RegisterRequest("ndbrGtSipHist", new NorenApiResponse<SafBroadcastParams>(OnGetSipsRecoveryResponse), EquitySipPluginStores.NorenApi.GetRequestEndPoint());
+            EquitySipPluginStores.NorenApi.NorenApi_RegisterRequest(NORENUI_GET_SIP_ORDHISTORY, new NorenApiResponse<SafBroadcastParams>(OnGetSipsRecoveryResponse), EquitySipPluginStores.NorenApi.GetRequestEndPoint());
             byte[] plb_data = EquityUtils.ProtoSerialize<ReportGet>(req);
 
-            EquitySipPluginStores.NorenApi.NorenApi_SendRequest("Get Order History Details for : " + strOrdNum, EquitySipPluginStores.NorenApi.GetRequestEndPoint(), "ndbrGtSipHist", plb_data, null);
+            EquitySipPluginStores.NorenApi.NorenApi_SendRequest("Get Order History Details for : " + strOrdNum, EquitySipPluginStores.NorenApi.GetRequestEndPoint(), NORENUI_GET_SIP_ORDHISTORY, plb_data, null);
 
             return true;
         }
@@ -196,10 +197,10 @@ namespace EquitySipPlugin
             SIPAck req = new SIPAck();
             req.Sipids = new UInt64[1];
             req.Sipids[0] = GeneralConvertor.GetULongValue(SipId);
-            EquitySipPluginStores.NorenApi.NorenApi_RegisterRequest("espau", new NorenApiResponse<SIPAck>(OnSipPauseResponse), EquitySipPluginStores.NorenApi.GetRequestEndPoint());
+            EquitySipPluginStores.NorenApi.NorenApi_RegisterRequest(NORENUI_PAUSESIP, new NorenApiResponse<SIPAck>(OnSipPauseResponse), EquitySipPluginStores.NorenApi.GetRequestEndPoint());
             byte[] plb_data = EquityUtils.ProtoSerialize<SIPAck>(req);
 
-            EquitySipPluginStores.NorenApi.NorenApi_SendRequest("Pause SIP : " + SipId, EquitySipPluginStores.NorenApi.GetRequestEndPoint(), "espau", plb_data, null);
+            EquitySipPluginStores.NorenApi.NorenApi_SendRequest("Pause SIP : " + SipId, EquitySipPluginStores.NorenApi.GetRequestEndPoint(), NORENUI_PAUSESIP, plb_data, null);
 
             return true;
         }
@@ -210,10 +211,10 @@ namespace EquitySipPlugin
             req.Sipids = new UInt64[1];
             req.Sipids[0] = GeneralConvertor.GetULongValue(SipId);
 
-            EquitySipPluginStores.NorenApi.NorenApi_RegisterRequest("esrme", new NorenApiResponse<SIPAck>(onResumesipResp), EquitySipPluginStores.NorenApi.GetRequestEndPoint());
+            EquitySipPluginStores.NorenApi.NorenApi_RegisterRequest(NORENUI_RESUMESIP, new NorenApiResponse<SIPAck>(onResumesipResp), EquitySipPluginStores.NorenApi.GetRequestEndPoint());
             byte[] plb_data = EquityUtils.ProtoSerialize<SIPAck>(req);
 
-            EquitySipPluginStores.NorenApi.NorenApi_SendRequest("Resume SIP : " + SipId, EquitySipPluginStores.NorenApi.GetRequestEndPoint(), "esrme", plb_data, null);
+            EquitySipPluginStores.NorenApi.NorenApi_SendRequest("Resume SIP : " + SipId, EquitySipPluginStores.NorenApi.GetRequestEndPoint(), NORENUI_RESUMESIP, plb_data, null);
 
             return true;
         }

@@ -4,6 +4,7 @@ using DevExpress.Xpf.Core;
 
 using OmsProtos;
 using NorenPlugin;
+using static EquitySipPlugin.EquitySipConstants;
 
 namespace EquitySipPlugin
 {
@@ -189,17 +190,17 @@ namespace EquitySipPlugin
 
                 if (SipData._Internal.ShouldSerializeActive() && SipData._Internal.Active)
                 {
-                    SipItem.Status = (SipData._Internal.ShouldSerializePaused() && SipData._Internal.Paused) ? "Paused" : "Active";
+                    SipItem.Status = (SipData._Internal.ShouldSerializePaused() && SipData._Internal.Paused) ? PAUSED : ACTIVE;
                 }
                 else
                 {
                     if (SipItem.Period != 0)
                     {
-                        SipItem.Status = "Cancelled";
+                        SipItem.Status = CANCELLED;
                     }
                     else
                     {
-                        SipItem.Status = "Expired";
+                        SipItem.Status = EXPIRED;
                     }
                 }
             }
@@ -263,17 +264,17 @@ namespace EquitySipPlugin
 
                 if (SipData._Internal.ShouldSerializeActive() && SipData._Internal.Active)
                 {
-                    SipItem.Status = (SipData._Internal.ShouldSerializePaused() && SipData._Internal.Paused) ? "Paused" : "Active";
+                    SipItem.Status = (SipData._Internal.ShouldSerializePaused() && SipData._Internal.Paused) ? PAUSED : ACTIVE;
                 }
                 else
                 {
                     if (SipItem.Period != 0)
                     {
-                        SipItem.Status = "Cancelled";
+                        SipItem.Status = CANCELLED;
                     }
                     else
                     {
-                        SipItem.Status = "Expired";
+                        SipItem.Status = EXPIRED;
                     }
                 }
             }
