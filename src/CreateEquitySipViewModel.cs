@@ -393,15 +393,15 @@ namespace EquitySipPlugin
             {
                 return;
             }
-            EquitySIPItems ytem = null;
+            EquitySIPItems item = null;
 
             String symbolkey = SelectedItem.Exchange + "|" + SelectedItem.Token;
             if (EquityScripMap.ContainsKey(symbolkey))
             {
-                ytem = EquityScripMap[symbolkey];
-                TotalAmount -= (GeneralConvertor.GetDoubleValue(ytem.Price));
-                TotalQty -= (GeneralConvertor.GetLongValue(ytem.Qty));
-                SipScripItemsList.Remove(ytem);
+                item = EquityScripMap[symbolkey];
+                TotalAmount -= (GeneralConvertor.GetDoubleValue(item.Price));
+                TotalQty -= (GeneralConvertor.GetLongValue(item.Qty));
+                SipScripItemsList.Remove(item);
                 EquityScripMap.Remove(symbolkey);
                 OnPropertyChanged("SipScripItemsList");
             }

@@ -97,19 +97,19 @@ namespace EquitySipPlugin
         /// <param name="e"></param>
         private void ComboInvestType_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            string SelectedExchange = "";
+            string SelectedInvestType = "";
             if (comboInvestType.SelectedItem == null)
                 return;
-            SelectedExchange = comboInvestType.SelectedItem.ToString();
+            SelectedInvestType = comboInvestType.SelectedItem.ToString();
 
-            if (SelectedExchange == AMOUNT)
+            if (SelectedInvestType == AMOUNT)
             {
                 ViewCreateSip.IsAmount = true;
                 ViewCreateSip.IsQty = false;
                 QtyTxt.Text = string.Empty;
                 ViewCreateSip.Qty = 0;
             }
-            else if (SelectedExchange == QUANTITY)
+            else if (SelectedInvestType == QUANTITY)
             {
                 ViewCreateSip.IsAmount = false;
                 ViewCreateSip.IsQty = true;

@@ -197,7 +197,7 @@ namespace EquitySipPlugin
 
         public void CancelSip()
         {
-            string originalText = string.Empty;
+            string confirmationText = string.Empty;
             List<EquitySIPItems> equitySipItemsList = new List<EquitySIPItems>();
             foreach (EquitySIPItems equitySipItems in SipBookList)
             {
@@ -211,10 +211,10 @@ namespace EquitySipPlugin
             else
             {
                 if (equitySipItemsList.Count == 1)
-                    originalText = "Do you want to cancel SIP : " + equitySipItemsList[0].SIPId + " ?";
+                    confirmationText = "Do you want to cancel SIP : " + equitySipItemsList[0].SIPId + " ?";
                 else
-                    originalText = "Do you want to cancel Selected SIP's?";
-                if (EquitySipPluginStores.uftactions.ShowMessageBoxDailog(null, "Confirmation", originalText, ApiConstants.MsgBoxButtons.Yes_No) != 1)
+                    confirmationText = "Do you want to cancel Selected SIP's?";
+                if (EquitySipPluginStores.uftactions.ShowMessageBoxDailog(null, "Confirmation", confirmationText, ApiConstants.MsgBoxButtons.Yes_No) != 1)
                     return;
                 foreach (EquitySIPItems sipData in equitySipItemsList)
                 {
@@ -225,7 +225,7 @@ namespace EquitySipPlugin
         }
         public void PauseSip()
         {
-            string originalText = string.Empty;
+            string confirmationText = string.Empty;
             List<EquitySIPItems> equitySipItemsList = new List<EquitySIPItems>();
             foreach (EquitySIPItems equitySipItems in SipBookList)
             {
@@ -240,17 +240,17 @@ namespace EquitySipPlugin
             {
                 if (equitySipItemsList.Count == 1)
                 {
-                    string str = string.Empty;
+                    string trdSymbols = string.Empty;
                     foreach (EquitySIPItems equitySipItems in SipBookList)
                     {
                         if (equitySipItems.SIPId == equitySipItemsList[0].SIPId)
-                            str = str + equitySipItems.TrdSym + ",";
+                            trdSymbols = trdSymbols + equitySipItems.TrdSym + ",";
                     }
-                    originalText = "Do you want to pause SIP : " + equitySipItemsList[0].SIPId + "\n" + str + " ?";
+                    confirmationText = "Do you want to pause SIP : " + equitySipItemsList[0].SIPId + "\n" + trdSymbols + " ?";
                 }
                 else
-                    originalText = "Do you want to pause Selected SIP's?";
-                if (EquitySipPluginStores.uftactions.ShowMessageBoxDailog(null, "Confirmation", originalText, ApiConstants.MsgBoxButtons.Yes_No) != 1)
+                    confirmationText = "Do you want to pause Selected SIP's?";
+                if (EquitySipPluginStores.uftactions.ShowMessageBoxDailog(null, "Confirmation", confirmationText, ApiConstants.MsgBoxButtons.Yes_No) != 1)
                     return;
                 foreach (EquitySIPItems equitySipItems in equitySipItemsList)
                 {
@@ -261,7 +261,7 @@ namespace EquitySipPlugin
         }
         public void ResumeSip()
         {
-            string originalText2 = string.Empty;
+            string confirmationText = string.Empty;
             List<EquitySIPItems> equitySipItemsList = new List<EquitySIPItems>();
             foreach (EquitySIPItems equitySipItems in SipBookList)
             {
@@ -275,10 +275,10 @@ namespace EquitySipPlugin
             else
             {
                 if (equitySipItemsList.Count == 1)
-                    originalText2 = "Do you want to Resume SIP : " + equitySipItemsList[0].SIPId + " ?";
+                    confirmationText = "Do you want to Resume SIP : " + equitySipItemsList[0].SIPId + " ?";
                 else
-                    originalText2 = "Do you want to Resume Selected SIP's?";
-                if (EquitySipPluginStores.uftactions.ShowMessageBoxDailog(null, "Confirmation", originalText2, ApiConstants.MsgBoxButtons.Yes_No) != 1)
+                    confirmationText = "Do you want to Resume Selected SIP's?";
+                if (EquitySipPluginStores.uftactions.ShowMessageBoxDailog(null, "Confirmation", confirmationText, ApiConstants.MsgBoxButtons.Yes_No) != 1)
                     return;
                 foreach (EquitySIPItems equitySipItems in equitySipItemsList)
                 {

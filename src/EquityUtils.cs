@@ -98,8 +98,8 @@ namespace EquitySipPlugin
         {
             try
             {
-                TimeZoneInfo estZone = TimeZoneInfo.FindSystemTimeZoneById(TimeZoneInfo.Local.Id);
-                DateTime correctDate = TimeZoneInfo.ConvertTimeFromUtc(FromUnixTime(lValue), estZone);
+                TimeZoneInfo localZone = TimeZoneInfo.FindSystemTimeZoneById(TimeZoneInfo.Local.Id);
+                DateTime correctDate = TimeZoneInfo.ConvertTimeFromUtc(FromUnixTime(lValue), localZone);
                 return correctDate.ToString();
             }
             catch
@@ -126,8 +126,8 @@ namespace EquitySipPlugin
         public static ulong GetConvertedTimeFromUTCToInd(DateTime StartDateSelected)
         {
 
-            var data = TimeZoneInfo.Local.GetUtcOffset(StartDateSelected).TotalHours;
-            return (ulong)((DateTimeOffset)StartDateSelected.ToUniversalTime().AddHours(data - 5.5)).ToUnixTimeSeconds();
+            var localOffsetHours = TimeZoneInfo.Local.GetUtcOffset(StartDateSelected).TotalHours;
+            return (ulong)((DateTimeOffset)StartDateSelected.ToUniversalTime().AddHours(localOffsetHours - 5.5)).ToUnixTimeSeconds();
         }
 
         public static bool ValidateQtyForLotSize(long lQty, NorenPlugin.ScripData scripData, string strAbt, Window Win = null, bool ShowErr = false, bool AddLog = false)

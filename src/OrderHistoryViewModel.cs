@@ -116,7 +116,7 @@ namespace EquitySipPlugin
                     return;
 
                 bIsDataPresent = true;
-                OrderHistItem orderHist = GetEquitySipItem(safHistoryParams);
+                OrderHistItem orderHist = GetOrderHistItem(safHistoryParams);
                 if (orderHist == null) return;
                 if (OrdInfo == null)
                 {
@@ -239,7 +239,7 @@ namespace EquitySipPlugin
                 OnPropertyChanged(nameof(ShowLeg4Info));
             }
         }
-        internal static OrderHistItem GetEquitySipItem(SafBroadcastParams orderParams)
+        internal static OrderHistItem GetOrderHistItem(SafBroadcastParams orderParams)
         {
             if (orderParams == null)
                 return null;

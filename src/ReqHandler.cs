@@ -179,15 +179,15 @@ namespace EquitySipPlugin
             return true;
         }
 
-        public static bool GetSipOrderHistory(OnResponse OnGetSipsRecoveryResponse, string strOrdNum)
+        public static bool GetSipOrderHistory(OnResponse OnGetSipOrderHistory, string strSipId)
         {
             ReportGet req = new ReportGet();
-            req.Sipid = GeneralConvertor.GetULongValue(strOrdNum);
+            req.Sipid = GeneralConvertor.GetULongValue(strSipId);
 
-            EquitySipPluginStores.NorenApi.NorenApi_RegisterRequest(NORENUI_GET_SIP_ORDHISTORY, new NorenApiResponse<SafBroadcastParams>(OnGetSipsRecoveryResponse), EquitySipPluginStores.NorenApi.GetRequestEndPoint());
+            EquitySipPluginStores.NorenApi.NorenApi_RegisterRequest(NORENUI_GET_SIP_ORDHISTORY, new NorenApiResponse<SafBroadcastParams>(OnGetSipOrderHistory), EquitySipPluginStores.NorenApi.GetRequestEndPoint());
             byte[] plb_data = EquityUtils.ProtoSerialize<ReportGet>(req);
 
-            EquitySipPluginStores.NorenApi.NorenApi_SendRequest("Get Order History Details for : " + strOrdNum, EquitySipPluginStores.NorenApi.GetRequestEndPoint(), NORENUI_GET_SIP_ORDHISTORY, plb_data, null);
+            EquitySipPluginStores.NorenApi.NorenApi_SendRequest("Get Order History Details for : " + strSipId, EquitySipPluginStores.NorenApi.GetRequestEndPoint(), NORENUI_GET_SIP_ORDHISTORY, plb_data, null);
 
             return true;
         }

@@ -357,9 +357,9 @@ namespace EquitySipPlugin
             }
         }
 
-        public static void InvokeSipOrderHistory(string OrderNum, string strTrdSymb)
+        public static void InvokeSipOrderHistory(string SipId, string strTrdSymb)
         {
-            if (string.IsNullOrEmpty(OrderNum) || string.IsNullOrEmpty(strTrdSymb))
+            if (string.IsNullOrEmpty(SipId) || string.IsNullOrEmpty(strTrdSymb))
             {
                 EquitySipPluginStores.uftactions.ShowMessageBox(null, "SIP", "Invalid SIP Id!", ApiConstants.IconType.Warning);
                 return;
@@ -373,7 +373,7 @@ namespace EquitySipPlugin
             EquitySipPluginStores._viewOrderHistory?.ClearPrevOrderHistory();
             EquitySipPluginStores._viewOrderHistory?.SetTradingSymbol(strTrdSymb);
 
-            ReqHandler.GetSipOrderHistory(EquitySipPluginStores._viewOrderHistory.OnGetOrderHistory, OrderNum);
+            ReqHandler.GetSipOrderHistory(EquitySipPluginStores._viewOrderHistory.OnGetOrderHistory, SipId);
         }
     }
 }

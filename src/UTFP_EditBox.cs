@@ -9,7 +9,7 @@ namespace EquitySipPlugin
 {
     public class UTFP_EditBox : UFT_TextBox
     {
-        public int bLotQty = 1;
+        public int iLotQty = 1;
         int iPreci = 2;
         public double dTickSize = 0.05;
 
@@ -140,7 +140,7 @@ namespace EquitySipPlugin
                 if (SetAsQtyFeild)
                 {
                     Int64.TryParse(Text, out Int64 Qty);
-                    Qty += bLotQty;
+                    Qty += iLotQty;
                     Text = Qty.ToString();
                     CaretIndex = Text.Length;
                 }
@@ -160,7 +160,7 @@ namespace EquitySipPlugin
                 if (SetAsQtyFeild)
                 {
                     Int64.TryParse(Text, out Int64 Qty);
-                    Qty -= bLotQty;
+                    Qty -= iLotQty;
                     if (Qty < 0)
                         Qty = 0;
 
@@ -240,14 +240,14 @@ namespace EquitySipPlugin
 
             if (lotQty > 0)
             {
-                bLotQty = lotQty;
+                iLotQty = lotQty;
             }
             else
             {
-                bLotQty = 1;
+                iLotQty = 1;
             }
 
-            Text = bLotQty.ToString();
+            Text = iLotQty.ToString();
         }
 
         public void SetTickSize(ScripData scripInfo = null)
