@@ -1,4 +1,3 @@
-using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Layout.Core;
 using NorenPlugin;
 

@@ -1,5 +1,3 @@
-using System;
-using System.Collections.ObjectModel;
 using DevExpress.Xpf.Core;
 using NorenPlugin;
 using static EquitySipPlugin.EquitySipConstants;
